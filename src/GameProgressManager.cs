@@ -272,9 +272,9 @@ public class GameProgressManager : SingletonMonoBehaviour<GameProgressManager>
             return null;
         }
 
-        // Needs an exact item match and refuses the NULL item, so an empty selection never fires a
+        // Needs an exact item match and refuses the NONE item, so an empty selection never fires a
         // scenario.
-        if (currentTrigger.keyQuestItemName == itemName && itemName != MultiLang.ItemName.NULL)
+        if (currentTrigger.keyQuestItemName == itemName && itemName != MultiLang.ItemName.NONE)
         {
             var scenarioName = currentTrigger.scenarioNameWhenUseQuestItem;
             // The trigger object is deactivated and the reference cleared before returning, so one

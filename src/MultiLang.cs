@@ -5,7 +5,7 @@
  */
 using UnityEngine;
 
-public class MultiLang
+namespace MultiLang
 {
 	public enum StageName
 	{

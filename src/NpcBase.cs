@@ -107,8 +107,8 @@ public class NpcBase : MonoBehaviour, IStatusChangeable, IPausable
 
         // With the body hidden, the prompt reads as checking an item rather than talking.
         MultiLang.MenuMessage message = bodyObject.activeSelf ?
-            MultiLang.MenuMessage.ActionTalkTo :
-            MultiLang.MenuMessage.ActionCheckItem;
+            MultiLang.MenuMessage.TALK :
+            MultiLang.MenuMessage.CHECK;
         MainGameState.MGPlayerMoveState.Instance.ShowAcceptButtonActionMessage(message, OnCutSceneStart, this.GetInstanceID());
     }
 

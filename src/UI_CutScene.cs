@@ -180,7 +180,7 @@ public class UI_CutScene : UIBase<UI_CutScene>
         this.label_FullScreenText.text = string.Empty;
 
         SingletonMonoBehaviour<HighResEffects>.Instance.SetFullScreenText(text);
-        SingletonMonoBehaviour<HighResEffects>.Instance.FadeInFullScreenText();
+        SingletonMonoBehaviour<HighResEffects>.Instance.FadeInFullScreenText(DEFAULT_FADESPEED);
     }
 
     public void CloseHighResFullScreenTextPanel()
