@@ -102,6 +102,7 @@ public class UI_Title : UIBase<UI_Title> {
 
 	//LoadMenu=======================
 	public void ShowLoadMenuWithFade(System.Action callback) {
+		ui_LoadMenu.SetLanguage();
 		ui_LoadMenu.ShowWithFade(1.0f, callback);
 	}
 

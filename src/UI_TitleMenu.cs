@@ -48,6 +48,7 @@ public class UI_TitleMenu : UIBase<UI_TitleMenu> {
 	/// top button and its up goes to that bottom button.
 	/// </summary>
 	public void ShowWithFade(bool isConsoleMode, bool isSaveDataExisted){
+		SetLanguage ();
 		exitButtonObject.SetActive (!isConsoleMode);
 		//SaveDataが存在していなかった場合LoadButtonを消す
 		if(isSaveDataExisted) {
@@ -89,6 +90,7 @@ public class UI_TitleMenu : UIBase<UI_TitleMenu> {
 		label_LoadGame.text = multiLanguageManager.GetText (MultiLang.MenuMessage.LOADGAME);
 		label_Continue.text = multiLanguageManager.GetText (MultiLang.MenuMessage.CONTINUE);
 		label_NewGame.text = multiLanguageManager.GetText (MultiLang.MenuMessage.NEWGAME);
+		label_Option.text = multiLanguageManager.GetText (MultiLang.MenuMessage.OPTIONS);
 		label_Exit.text = multiLanguageManager.GetText (MultiLang.MenuMessage.EXIT);
 	}
 	#endregion MultiLanguage

@@ -85,6 +85,7 @@ namespace MainGameState
             waitTimer = 0;
             isCounting = false;
             ui_CutScene.Show();
+            ui_CutScene.SetLanguage();
             StageObject.StageParent.CurrentInstance.SaveStatusChangableObjectToSaveData();
         }
 
