@@ -1,10 +1,10 @@
 /*
  * Runs the free-play state of the player. The constructor places the player at an optional start
- * point, plays that point's start sound, and either restarts the player for a loaded game or
- * enables it. StateIn resumes the player and stage and turns on fixed cameras. StateUpdate ignores
- * Pause and Menu until a start delay has passed, but updates the player every frame and switches
- * to the dead state once life reaches zero. StateOut pauses everything and locks this instance so
- * later updates do nothing.
+ * point (whose room becomes the current one), plays that point's start sound, and either
+ * restarts the player for a loaded game or enables it. StateIn resumes the player and stage and
+ * turns on fixed cameras. StateUpdate ignores Pause and Menu until a start delay has passed, but
+ * updates the player every frame and switches to the dead state once life reaches zero. StateOut
+ * pauses everything and locks this instance so later updates do nothing.
  */
 using MainGameState;
 using StageObject;
@@ -44,6 +44,13 @@ namespace PMNormal
             if (stageStartPoint != null)
             {
                 player.SetNewPosition(stageStartPoint.GetStartPointTransform());
+                // The room holding the start point becomes current. Its parents are walked by hand
+                // because GetComponentInParent skips inactive objects, and rooms are off until then.
+                for (Transform t = stageStartPoint.transform; t != null; t = t.parent)
+                {
+                    RoomParent room = t.GetComponent<RoomParent>();
+                    if (room != null) { room.SetEnabled(); break; }
+                }
                 string stageStartSeName = stageStartPoint.GetStageStartSeName();
                 if (!string.IsNullOrEmpty(stageStartSeName))
                 {
