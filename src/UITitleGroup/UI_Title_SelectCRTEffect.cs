@@ -52,6 +52,10 @@ namespace UITitleGroup
 
 		private void EnableButtons()
 		{
+			this.crtEffectSelectButtonList.ForEach(delegate(UIButton button)
+			{
+				button.enabled = true;
+			});
 		}
 
 		public void HideWithFade(float fadeTime, Action callback)
