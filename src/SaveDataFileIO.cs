@@ -115,8 +115,7 @@ public class SaveDataFileIO : SingletonMonoBehaviour<SaveDataFileIO>
     }
 
     /// <summary>
-    /// Loads the slot written last. With none, or an unreadable one, the status and progress are
-    /// cleared so a retry starts fresh.
+    /// Loads the slot written last.
     /// </summary>
     public void LoadNewestGameSaveFile(Action<bool> isSucceed)
     {
@@ -129,11 +128,7 @@ public class SaveDataFileIO : SingletonMonoBehaviour<SaveDataFileIO>
                 if (File.Exists(path) && (newest == null || File.GetLastWriteTimeUtc(path) > File.GetLastWriteTimeUtc(newest)))
                     newest = path;
             }
-            if (newest != null && LoadGame(newest)) return true;
-
-            SingletonMonoBehaviour<PlayerStatus>.Instance.Clear();
-            SingletonMonoBehaviour<GameProgressManager>.Instance.Clear();
-            return false;
+            return newest != null && LoadGame(newest);
         }, isSucceed);
     }
 

@@ -95,6 +95,8 @@ namespace MainGameState
                     }
                     else
                     {
+                        // With no save to go back to, the hero restarts with fresh status.
+                        SingletonMonoBehaviour<PlayerStatus>.Instance.Clear();
                         Main.Instance.StartMainGame("Stage_1_Rooftop", "StartPoint_Retry", true);
                     }
                 }
