@@ -24,13 +24,14 @@ namespace Game.Tests
 			Point("Start");
 		}
 
-		/// <summary>Registers the stage scene (built by build), boots the game and starts play there
-		/// at the start point, through Main.StartMainGame and the loading screen.</summary>
+		/// <summary>Registers the stage scene (built by build), boots the game to the title menu (a
+		/// first start) and starts play there at the start point, as the menu's New Game does it:
+		/// through Main.StartMainGame and the loading screen.</summary>
 		public static GameHost Play(string scene, Action<TestStage> build, string startPoint = "Start")
 		{
 			Register(scene, build);
-			var game = new GameHost();
-			game.Frames(2);
+			var game = StartTests.FirstStart();
+			foreach (var c in new[] { "wait 100", "Accept", "wait 100" }) game.Command(c);
 			Main.Instance.StartMainGame(scene, startPoint);
 			game.Frames(100);
 			return game;
