@@ -1,0 +1,150 @@
+// Jobs of the title and the texts (issues 5 and 9): the first-start setup, the texts of the title
+// menu, loading screen, cut scene and in-game prompts, the language switch in the title options
+// and the system menu, a stage's display name in the save slots, and the high-resolution title.
+using System;
+using Host;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+	public class TitleTests
+	{
+		static void Run(GameHost game, params string[] commands)
+		{
+			foreach (var c in commands) game.Command(c);
+		}
+
+		/// <summary>Test data: "Stage_Opening" (new game) opens with the sheet "Opening" in both
+		/// languages: one line, then the end row (to point "Start" or stage param).</summary>
+		static void Opening(string end, Action<TestStage> build = null, string param = "Start")
+		{
+			foreach (var lang in new[] { "English", "Japanese" })
+			{
+				var sheet = new Entity_CutSceneScenario.Sheet { name = "Opening" };
+				foreach (var row in new[] { new[] { "", "SetMode", "ButtonWait" }, new[] { "", "SetStyle", "LetterBox" }, new[] { lang == "English" ? "Hello" : "こんにちは", "ShowText", "" }, new[] { "", "SetNextLoadStageStartPositonName", "Start" }, new[] { "", end, param } })
+					sheet.list.Add(new Entity_CutSceneScenario.Param { name = row[0], voiceFileName = "", eventType = row[1], param_string = row[2], param_float = 1 });
+				Resources.Load<Entity_CutSceneScenario>("Scenarios/CutSceneScenario_" + lang).sheets.Add(sheet);
+			}
+			TestStage.Register("Stage_Opening", s => { s.Stage.stageAutoStartCutScene = "Opening"; if (build != null) build(s); });
+		}
+
+		/// <summary>A first start through the setup, on to the title menu.</summary>
+		static GameHost Menu()
+		{
+			var game = StartTests.FirstStart();
+			Run(game, "wait 60", "Attack", "wait 100");
+			return game;
+		}
+
+		[Fact]
+		public void FirstStartSetupThenNextStartSkipsIt()
+		{
+			if (Sandbox.Run(this)) return;
+			var game = new GameHost();
+			Run(game, "wait 10", "Accept", "wait 40");
+			Assert.Equal("日本語\n> English", game.Screen());
+			Run(game, "Accept", "wait 40");
+			Assert.Equal("CRT Hard\n> CRT Soft\nCRT Off", game.Screen());
+			Run(game, "Down", "Accept", "wait 100");
+			Assert.Equal("v 2.0.1\nPress any button", game.Screen());
+			Sandbox.Restart(this, nameof(SecondStart));
+		}
+
+		public void SecondStart()
+		{
+			var game = new GameHost();
+			Run(game, "wait 10", "Accept", "wait 100");
+			Assert.Equal("v 2.0.1\nPress any button", game.Screen());
+			Assert.Equal("Off", ScreenEffect.Instance.GetCRTEffectModeName());
+		}
+
+		[Fact]
+		public void NewGameShowsMenuLoadingCutSceneAndPromptTexts()
+		{
+			if (Sandbox.Run(this)) return;
+			Opening("EndScene_ToInGame", s => s.Add<OneLineCutSceneTrigger>("Note").oneLineScenario = MultiLang.OneLineScenario.DOOR_LOCKED);
+			var game = Menu();
+			Assert.Equal("> New Game\nOptions\nExit\nv 2.0.1", game.Screen());
+			Run(game, "Accept", "wait 60");
+			Assert.True(UIBase<UI_Loading>.Instance.GetComponent<UIPanel>().enabled);
+			Assert.Equal("", game.Screen());
+			Run(game, "wait 60");
+			Assert.Equal("Hello", game.Screen());
+			Run(game, "wait 20");
+			Assert.Equal("Hello\nNext", game.Screen());
+			Run(game, "Accept", "wait 20");
+			TestStage.Touch(UnityEngine.Object.FindObjectOfType<OneLineCutSceneTrigger>());
+			Run(game, "wait 1");
+			Assert.Equal("Check", game.Screen());
+			Run(game, "Accept");
+			Assert.Equal("The door is locked.", game.Screen());
+		}
+
+		[Fact]
+		public void OptionsLanguageChangesMenuAndNextCutScene()
+		{
+			if (Sandbox.Run(this)) return;
+			Opening("EndScene_ToInGame");
+			var game = Menu();
+			Run(game, "Down", "Accept", "wait 30");
+			Assert.Contains("English", game.Screen());
+			Run(game, "Right");
+			Assert.Contains("日本語", game.Screen());
+			Run(game, "Accept", "Accept", "wait 60");
+			Assert.Equal("> ニューゲーム\nオプション\n終了\nv 2.0.1", game.Screen());
+			Run(game, "Accept", "wait 160");
+			Assert.Equal("こんにちは\n次へ", game.Screen());
+		}
+
+		[Fact]
+		public void SystemMenuLanguageChangesScreenAndNextCutScene()
+		{
+			if (Sandbox.Run(this)) return;
+			Opening("EndScene_ToInGame", s => s.Add<CutSceneTrigger>("Scene").scenarioName = "Opening");
+			var game = Menu();
+			Run(game, "Accept", "wait 160", "Accept", "wait 20", "Menu", "MenuRight", "MenuRight", "MenuRight", "Down", "Down", "Down");
+			Assert.Contains("System\n", game.Screen());
+			Run(game, "Right");
+			Assert.Contains("システム\n", game.Screen());
+			Assert.Contains("日本語", game.Screen());
+			Run(game, "Menu", "Accept", "wait 10");
+			TestStage.Touch(UnityEngine.Object.FindObjectOfType<CutSceneTrigger>());
+			Run(game, "wait 1", "Accept", "wait 30");
+			Assert.Equal("こんにちは\n次へ", game.Screen());
+		}
+
+		[Fact]
+		public void SaveSlotShowsStageDisplayName()
+		{
+			if (Sandbox.Run(this)) return;
+			Opening("EndScene_LoadStage", null, "Stage_Penthouse");
+			TestStage.Register("Stage_Penthouse", s => CoreScene.Wire(s.Add<BoxCollider>("Save").gameObject.AddComponent<SavePointTrigger>()));
+			var game = Menu();
+			Run(game, "Accept", "wait 160", "Accept", "wait 120");
+			TestStage.Touch(UnityEngine.Object.FindObjectOfType<SavePointTrigger>());
+			Run(game, "wait 1", "Accept", "wait 10", "Accept", "wait 20", "Accept", "Accept", "wait 40");
+			Assert.Matches(@"> \d{4}/\d\d/\d\d \d\d:\d\d:\d\d  Penthouse\n", game.Screen());
+		}
+
+		[Fact]
+		public void HighResTitleAfterScenarioEndLeadsOnAtButton()
+		{
+			if (Sandbox.Run(this)) return;
+			Opening("EndScene_GoToHighResToTitle");
+			var game = Menu();
+			Run(game, "Accept", "wait 160", "Accept", "wait 100");
+			Assert.True(Main.Instance.highResEffects.activeSelf);
+			Assert.Equal("", game.Screen());
+			Run(game, "Attack", "wait 100");
+			Assert.Equal("Press any key", game.Screen());
+			Run(game, "Attack", "wait 40");
+			Assert.Equal("", game.Screen());
+			Assert.True(Main.Instance.highResEffects.activeSelf);
+			Main.Instance.tvOverrayEffects.EndAnimation(Animator.StringToHash("GameHard.GameHardOn"));
+			Assert.False(Main.Instance.highResEffects.activeSelf);
+			Run(game, "wait 10", "Accept", "wait 100");
+			Assert.Equal("v 2.0.1\nPress any button", game.Screen());
+		}
+	}
+}
