@@ -2,7 +2,7 @@
  * Creates its own AudioSource and drives it, keeping the heard volume at master volume times a
  * per-play element volume. Play starts a clip silent and a FadeInTo coroutine raises it. Stop,
  * DuckFadeOut and Pause lower it with FadeOutTo. Only one fade is tracked in currentFadeCoroutine,
- * and the duck methods stop it before starting another. Update counts elapsed time to fire the
+ * and Play and the duck methods stop it before starting another. Update counts elapsed time to fire the
  * callback given to PlayWithCompCallback. Force mute holds the source at zero while volume writes
  * still update the stored local volume.
  */
@@ -149,6 +149,11 @@ namespace RENTELIO
             if (isPaused)
             {
                 return;
+            }
+
+            if (null != currentFadeCoroutine)
+            {
+                StopCoroutine(currentFadeCoroutine);
             }
 
             // Starting from zero lets FadeInTo rise to the target; the default fadeTime of 0.01
