@@ -66,6 +66,7 @@ public class PlayerStatus : SingletonMonoBehaviour<PlayerStatus>
         set
         {
             info.equipmentWeaponInfo.magazineBulletNum = value;
+            UIBase<UI_InGame>.Instance.SetBulletNum(value);
         }
     }
 
@@ -357,6 +358,7 @@ public class PlayerStatus : SingletonMonoBehaviour<PlayerStatus>
             default:
                 break;
         }
+        UIBase<UI_InGame>.Instance.SetBulletNum(reloadBulletNum);
         var item = GetExpentableItemInfoFromList(itemName);
         // Example: 10 pistol bullets carried and a reload of 6 leaves 4; a later reload of 4
         // leaves 0, and the entry is then removed from the list.

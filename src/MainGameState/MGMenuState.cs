@@ -58,6 +58,7 @@ namespace MainGameState
             ui_Menu.SetPlayerLife(PlayerStatus.Instance.CurrentLifePoint);
             currentPageIndex = 0;
 
+            pageList.Clear();
             pageList.Add(new ItemMenuPage());
             pageList.Add(new WeaponMenuPage());
             pageList.Add(new LogMenuPage());

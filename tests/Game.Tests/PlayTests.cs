@@ -1,0 +1,231 @@
+// Jobs of play on a stage: new game, start-point cut scene, walking, weapons, pause, the menu.
+using System;
+using Host;
+using StageObject;
+using UnityEngine;
+using Xunit;
+using Item = MultiLang.ItemName;
+
+namespace Game.Tests
+{
+	public class PlayTests
+	{
+		// Plays a stage until the 2 s input delay has passed.
+		static GameHost Play(Action<TestStage> build = null)
+		{
+			var game = TestStage.Play("Stage_P", s => build?.Invoke(s));
+			game.Frames(40);
+			return game;
+		}
+
+		static PlayerStatus Status { get { return PlayerStatus.Instance; } }
+		static void Clip(string e, object arg = null) { TestStage.Hero.gameObject.SendMessage(e, arg); }
+
+		static WeaponEntityBase Weapon(Item name) { return TestStage.Hero.wem.weaponEntityList.Find(w => w.weaponName == name); }
+
+		// An enemy 2 m in front of the start point, as a stage scene holds one.
+		static EnemyBase Enemy(TestStage s)
+		{
+			var e = s.Add<EnemyBase>("Enemy");
+			e.transform.position = new Vector3(0, 0, 2);
+			e.life = 50;
+			e.attackAreaColliderList = new System.Collections.Generic.List<Collider>();
+			e.animator.gameObject.AddComponent<EnemyAnimatorEventReciever>();
+			e.hitArea.AddComponent<BoxCollider>().isTrigger = true;
+			e.hitArea.AddComponent<EnemyHitArea>();
+			return e;
+		}
+
+		[Fact]
+		public void NewGameLoadsOpeningAndPlaysItsAutoCutScene()
+		{
+			if (Sandbox.Run(this)) return;
+			TestStage.Register("Stage_Opening", s => s.Stage.stageAutoStartCutScene = "Office2_First");
+			var game = StartTests.FirstStart();
+			foreach (var c in new[] { "wait 150", "Accept", "wait 100" }) game.Command(c);
+			Assert.Contains("> New Game", game.Screen());
+			game.Command("Accept");
+			game.Frames(150);
+			Assert.Equal("Stage_Opening", StageParent.CurrentInstance.name);
+			Assert.True(GameProgressManager.Instance.CheckScenarioPlayed("Office2_First"));
+			Assert.True(UIBase<UI_InGame>.Instance.GetComponent<UIPanel>().enabled);
+		}
+
+		[Fact]
+		public void StartPointCutScenePlaysFirstOnlyWhileUnplayed()
+		{
+			if (Sandbox.Run(this)) return;
+			var game = TestStage.Play("Stage_C", s => s.Point("Door", new Vector3(3, 0, 4)).cutSceneName = "TruthMemo_0", "Door");
+			Assert.True(GameProgressManager.Instance.CheckScenarioPlayed("TruthMemo_0"));
+			Assert.True(UIBase<UI_InGame>.Instance.GetComponent<UIPanel>().enabled);
+			Main.Instance.StartMainGame("Stage_C", "Door");
+			game.Frames(100);
+			Assert.Equal(new Vector3(3, 0, 4), TestStage.Hero.playerEntity.transform.position);
+		}
+
+		[Fact]
+		public void UpWalksAndLeftTurnsTheHero()
+		{
+			if (Sandbox.Run(this)) return;
+			var game = Play();
+			var t = TestStage.Hero.playerEntity.transform;
+			game.Frames(18, null, 0, 1);
+			Assert.InRange(t.position.z, 3f, 4f);
+			game.Frames(9, null, -1, 0);
+			Assert.Equal(60f, Vector3.Angle(Vector3.forward, t.forward), 1);
+			Assert.True(t.forward.x < 0);
+		}
+
+		[Fact]
+		public void WrenchSwingHurtsTheEnemyItsAreaReachesAndEndsOnEndAttack()
+		{
+			if (Sandbox.Run(this)) return;
+			EnemyBase enemy = null;
+			var game = Play(s => { Status.AddInventoryWeapon(Item.PIPEWRENCH); enemy = Enemy(s); });
+			Engine.TriggerEnter(Weapon(Item.PIPEWRENCH).attackArea, enemy.hitArea.GetComponent<Collider>());
+			game.Command("Attack");
+			Assert.Contains("MeleeAttack", TestStage.Hero.GetComponent<Animator>().triggers);
+			Assert.False(enemy.IsDeadOrDisable);
+			Clip("SetMeleeAttackAreaActive", 1);
+			Assert.True(enemy.IsDeadOrDisable);
+			Clip("SetMeleeAttackAreaActive", 0);
+			var t = TestStage.Hero.playerEntity.transform;
+			game.Frames(5, null, 0, 1);
+			Assert.Equal(Vector3.zero, t.position);
+			Clip("EndAttack");
+			game.Frames(5, null, 0, 1);
+			Assert.True(t.position.z > 0.5f);
+		}
+
+		[Fact]
+		public void GunsReloadFromCarriedAmmoAndShootTheEnemyInSight()
+		{
+			if (Sandbox.Run(this)) return;
+			EnemyBase enemy = null;
+			var game = Play(s =>
+			{
+				Status.AddInventoryWeapon(Item.SHOTGUN);
+				Status.AddInventoryWeapon(Item.PISTOL);
+				Status.AddExpentableItemInventory(Item.BULLET_PISTOL, 8);
+				Status.AddExpentableItemInventory(Item.BULLET_SHOTGUN, 3);
+				enemy = Enemy(s);
+			});
+			string[] aim = { "Aim" }, fire = { "Aim", "Attack" };
+			Action shoot = () => { game.Frames(1); game.Frames(1, aim); game.Frames(1, fire); };
+			shoot();
+			Clip("EndReloadGun");
+			Assert.Equal(6, Status.EquipmentWeaponMagazineBulletNum);
+			Assert.Equal(2, Status.GetExpentableItemNum(Item.BULLET_PISTOL));
+			Assert.Contains("||||||", game.Screen().Split('\n'));
+			shoot();
+			Assert.True(enemy.IsDeadOrDisable);
+			Clip("EndAttack");
+			game.Frames(1, aim);
+			game.Frames(1, fire);
+			Assert.Equal(4, Status.EquipmentWeaponMagazineBulletNum);
+			Assert.Contains("||||", game.Screen().Split('\n'));
+			Clip("EndAttack");
+
+			Status.EquipmentWeaponName = Item.SHOTGUN;
+			shoot();
+			Clip("EndReloadGun");
+			Assert.Equal(3, Status.EquipmentWeaponMagazineBulletNum);
+			Assert.Equal(0, Status.GetExpentableItemNum(Item.BULLET_SHOTGUN));
+			shoot();
+			Assert.Equal(2, Status.EquipmentWeaponMagazineBulletNum);
+			Assert.Contains("||", game.Screen().Split('\n'));
+		}
+
+		[Fact]
+		public void PauseFreezesTheHeroAndShowsPauseUntilPauseAgain()
+		{
+			if (Sandbox.Run(this)) return;
+			var game = Play();
+			var t = TestStage.Hero.playerEntity.transform;
+			game.Command("Pause");
+			Assert.Contains("PAUSE", game.Screen());
+			game.Frames(10, null, 0, 1);
+			Assert.Equal(Vector3.zero, t.position);
+			game.Command("Pause");
+			Assert.DoesNotContain("PAUSE", game.Screen());
+			game.Frames(10, null, 0, 1);
+			Assert.True(t.position.z > 1);
+		}
+
+		static void Commands(GameHost game, params string[] commands) { foreach (var c in commands) game.Command(c); }
+
+		[Fact]
+		public void MenuItemsHealAndSwitchTheLightWhoseSceneTheLogShowsAfterReopening()
+		{
+			if (Sandbox.Run(this)) return;
+			var game = Play(s => { Status.AddExpentableItemInventory(Item.PILL_BOTTLE, 2); Status.AddQuestItemInventory(Item.FLASHLIGHT); Status.AddLifePoint(-50); });
+			var light = TestStage.Hero.playerEntity.flashLight;
+			game.Command("Menu");
+			Assert.Contains("Pill Bottle", game.Screen());
+			Assert.Contains("50 %", game.Screen());
+			game.Command("Accept");
+			Assert.Contains("80 %", game.Screen());
+			Assert.Contains("x1", game.Screen());
+			Commands(game, "Down", "Accept", "wait 5");
+			Assert.True(GameProgressManager.Instance.CheckScenarioPlayed("1_1_2_GetLight"));
+			Assert.True(light.activeSelf);
+			Commands(game, "Menu", "MenuRight", "MenuRight");
+			var log = UIBase<UI_Menu>.Instance.logTextLabel;
+			Assert.Contains("------", game.Screen());
+			float y = log.transform.position.y;
+			game.Command("Down");
+			Assert.True(log.transform.position.y > y);
+			Commands(game, "MenuRight", "MenuRight", "Down", "Accept");
+			Assert.Contains("Off", game.Screen());
+			game.Command("Menu");
+			Assert.False(light.activeSelf);
+		}
+
+		[Fact]
+		public void MenuWeaponsPageEquipsTheChosenWeapon()
+		{
+			if (Sandbox.Run(this)) return;
+			var game = Play(s => { Status.AddInventoryWeapon(Item.PISTOL); Status.AddInventoryWeapon(Item.PIPEWRENCH); });
+			Commands(game, "Menu", "MenuRight");
+			Assert.Contains("Pistol", game.Screen());
+			Commands(game, "Accept", "Menu");
+			Assert.Equal(Item.PISTOL, Status.EquipmentWeaponName);
+			Assert.True(Weapon(Item.PISTOL).gameObject.activeSelf);
+			Assert.False(Weapon(Item.PIPEWRENCH).gameObject.activeSelf);
+		}
+
+		static string[] Settings()
+		{
+			var gc = GameController.Instance;
+			return new[] { Main.Instance.GetScreenModeName(), ScreenEffect.Instance.GetCRTEffectModeName(), gc.GetCurrentPadAxisName(), gc.GetCurrentPadIconTypeName() };
+		}
+
+		[Fact]
+		public void MenuSystemPageChangesSettingsSavesOrRevertsThemAndGoesBackToTitle()
+		{
+			if (Sandbox.Run(this)) return;
+			var game = Play();
+			var before = Settings();
+			Commands(game, "Menu", "MenuLeft", "Right", "Down", "Right", "Down", "Down", "Down", "Right", "Down", "Right");
+			var changed = Settings();
+			for (int i = 0; i < 4; i++)
+			{
+				Assert.NotEqual(before[i], changed[i]);
+				Assert.Contains(changed[i], game.Screen());
+			}
+			game.Command("Menu");
+			Assert.Contains("Save the settings?", game.Screen());
+			Commands(game, "Accept", "wait 3");
+			Assert.True(SaveDataFileIO.Instance.IsSystemSaveDataExist());
+			Assert.True(UIBase<UI_InGame>.Instance.GetComponent<UIPanel>().enabled);
+			Commands(game, "Menu", "MenuLeft", "Right", "MenuRight");
+			Assert.Contains("Do you want to save?", game.Screen());
+			Commands(game, "Cancel", "wait 3");
+			Assert.Equal(changed, Settings());
+			Commands(game, "MenuLeft", "Up", "Accept");
+			Assert.Contains("Back to Title", game.Screen());
+			Commands(game, "Accept", "wait 3");
+			Assert.Equal(Main.GlobalState.Title, Main.Instance.currentState);
+		}
+	}
+}
