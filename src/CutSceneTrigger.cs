@@ -103,8 +103,8 @@ public class CutSceneTrigger : MonoBehaviour, IStatusChangeable
             RENTELIO.SoundManager.Instance.PlaySE("ClickSound");
 
             //   カットシーン見る？　ってダイアログを出す
-            MGPlayerMoveState.Instance.SetAsseptButtonStartScenario(
-                message, scenarioName, OnCutSceneEndAction, GetInstanceID()
+            MGPlayerMoveState.Instance.ShowAcceptButtonActionMessage(
+                message, OnCutSceneStart, GetInstanceID()
                 );
         }
     }

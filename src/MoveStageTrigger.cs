@@ -95,6 +95,7 @@ public class MoveStageTrigger : MonoBehaviour, IStatusChangeable {
 				OnDoorLock();
 				break;
 			case Mode.NumberLock:
+				MainGameState.MGPlayerMoveState.Instance.StartPuzzleState(MainGameState.MGPuzzleState.PuzzleType.NumberLock,thisLockNumber,MultiLang.OneLineScenario.DOOR_OPEN_WITHKEY,delegate { mode = Mode.Free; MainGameState.MainGameStateController.ChangeStateToPlayerMove(string.Empty,0f); });
 				break;
 			case Mode.OthersideLock:
 				OnDoorOtherSideLock();

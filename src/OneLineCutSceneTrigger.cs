@@ -74,6 +74,7 @@ public class OneLineCutSceneTrigger : MonoBehaviour, IStatusChangeable {
 		
 		if(isOneTime)
 		{
+			SingletonMonoBehaviour<GameProgressManager>.Instance.SavePlayedScenarioName(oneLineScenario.ToString());
 			gameObject.SetActive(false);
 		}
 		

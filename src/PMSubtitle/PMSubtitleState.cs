@@ -1,6 +1,6 @@
 /*
- * Shows a one-line subtitle as soon as it is constructed, not in StateIn. After 2 s it invokes the
- * callback exactly once. StateOut hides the subtitle.
+ * Shows a one-line subtitle in StateIn. After 2 s it invokes the callback exactly once. StateOut
+ * hides the subtitle.
  */
 using MainGameState;
 using MultiLang;
@@ -13,15 +13,18 @@ namespace PMSubtitle
         float waitTime = 2f;
 
         System.Action callback;
+        OneLineScenario scenario;
         public PMSubtitleState(OneLineScenario scenario, System.Action callback)
         {
             this.callback = callback;
+            this.scenario = scenario;
+        }
 
+        public override void StateIn()
+        {
             ui_InGame.DisableMessage();
             ui_InGame.EnableSubtitle(scenario);
         }
-
-        public override void StateIn() { }
 
         public override void StateUpdate()
         {
