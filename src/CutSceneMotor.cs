@@ -95,7 +95,7 @@ public class CutSceneMotor : SingletonMonoBehaviour<CutSceneMotor>
 
     /// <summary>
     /// Pauses rather than ends: the enumerator keeps its place, so ResumeScenario continues from
-    /// its last yield. It is called from inside RunTakeCorutine itself for button-wait takes.
+    /// its last yield.
     /// </summary>
     public void StopScenario()
     {
@@ -131,6 +131,7 @@ public class CutSceneMotor : SingletonMonoBehaviour<CutSceneMotor>
     /// </summary>
     IEnumerator RunTakeCorutine(List<ScenarioTake> scenarioTakeList)
     {
+        IEnumerator thisCorutine = currentCorutine;
         foreach (var scenarioTake in scenarioTakeList)
         {
             if(scenarioTake.action != null)
@@ -141,7 +142,7 @@ public class CutSceneMotor : SingletonMonoBehaviour<CutSceneMotor>
 
             if (scenarioTake.isButtonWait)
             {
-                StopScenario();
+                StopCoroutine(thisCorutine);
             }
 
             if (scenarioTake.waitTime>0)
@@ -150,7 +151,8 @@ public class CutSceneMotor : SingletonMonoBehaviour<CutSceneMotor>
             }
         }
         // Reached only when every take has run, so a scenario that is stopped and never resumed
-        // does not clear its sound data here.
+        // does not clear its sound data here; nor does one that has chained to a next scenario.
+        if (currentCorutine != thisCorutine) yield break;
         RENTELIO.SoundManager.Instance.ClearCutSceneSoundData();
         currentCorutine = null;
     }

@@ -2,8 +2,8 @@
  * Runs the game as a persistent singleton that chooses between the title and main play. Awake
  * fixes the frame rate, spawns the Steam manager, reads demo mode and locks the cursor. Start
  * loads system data, and its callback either starts the title or, when a stage scene started the
- * game on its own, goes straight to main play in debug mode. Each frame a software reset returns
- * to the title, and during main play the state controller is updated. Screen-mode helpers switch
+ * game on its own, goes straight to main play in debug mode. During main play a software reset
+ * returns to the title, and each frame the state controller is updated. Screen-mode helpers switch
  * between full screen and window.
  */
 using UnityEngine;
@@ -117,9 +117,9 @@ public class Main : SingletonMonoBehaviour<Main>
 
     void Update()
     {
-        // A reset request is ignored while save data is being accessed, so a read or write is not
-        // cut off by the return to the title.
-        if (GameController.instance.GetSotfwareReset() && !SaveDataFileIO.Instance.IsAccesingSaveData)
+        // A reset request is ignored outside main play and while save data is being accessed, so a
+        // read or write is not cut off by the return to the title.
+        if (currentState == GlobalState.MainGame && GameController.instance.GetSotfwareReset() && !SaveDataFileIO.Instance.IsAccesingSaveData)
         {
             MainGameState.MainGameStateController.ChangeStateToTitle();
         }

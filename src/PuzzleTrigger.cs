@@ -54,7 +54,7 @@ public class PuzzleTrigger : MonoBehaviour, IStatusChangeable {
 			OnCutSceneStart();
 		}
 		else {
-			MainGameState.MGPlayerMoveState.Instance.StartPuzzleState(MainGameState.MGPuzzleState.PuzzleType.NumberLock,lockNumberPass,MultiLang.OneLineScenario.SUITCASE_LOCKOPEN ,this.OnCutSceneStart);
+			MainGameState.MGPlayerMoveState.Instance.StartPuzzleState(MainGameState.MGPuzzleState.PuzzleType.NumberLock,lockNumberPass,messageWhenSolved ,this.OnCutSceneStart);
 
 		}
 	}

@@ -235,7 +235,7 @@ public class UI_CutScene : UIBase<UI_CutScene>
                 SingletonMonoBehaviour<HighResEffects>.Instance.SetFullScreenText(string.Empty);
             };
 
-        base.Hide();
+        base.HideWithFade(fadeSpeed, callBack);
     }
 
     public void ShowEndRoll(string text, Action endRollCallback)

@@ -195,27 +195,27 @@ public class UI_Title : UIBase<UI_Title> {
 	}
 
 	/// <summary>
-	/// Each Set call adds another delegate, so calling one twice makes a single click run both.
+	/// Each Set call replaces the button's delegate, so a click runs only the newest one.
 	/// </summary>
 	public void SetContinueButtonAction(EventDelegate.Callback callback) {
-		continueButton.onClick.Add(new EventDelegate (callback));
+		EventDelegate.Set(continueButton.onClick, callback);
 	}
 
 	public void SetNewGameButtonAction(EventDelegate.Callback callback) {
-		newGameButton.onClick.Add(new EventDelegate (callback));
+		EventDelegate.Set(newGameButton.onClick, callback);
 	
 	}
 
 	public void SetLoadGameButtonAction(EventDelegate.Callback callback) {
-		loadGameButton.onClick.Add(new EventDelegate (callback));
+		EventDelegate.Set(loadGameButton.onClick, callback);
 	}
 
 	public void SetOptionsButtonAction(EventDelegate.Callback callback) {
-		optionsButton.onClick.Add(new EventDelegate (callback));
+		EventDelegate.Set(optionsButton.onClick, callback);
 	}
 
 	public void SetExitButtonAction(EventDelegate.Callback callback) {
-		exitButton.onClick.Add(new EventDelegate (callback));
+		EventDelegate.Set(exitButton.onClick, callback);
 	}
 
 }

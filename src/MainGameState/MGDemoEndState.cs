@@ -31,6 +31,8 @@ namespace MainGameState
 
         public override void StateIn()
         {
+            timer = 10f;
+            gate = false;
             ui_DemoEnding.EnableWithFade();
             sm.StopAllSE();
             sm.StopBGMWithFade(2f);

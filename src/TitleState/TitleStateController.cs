@@ -187,7 +187,7 @@ namespace TitleState
 				// Demo mode skips the main menu and starts at a fixed stage and start point.
 				SingletonMonoBehaviour<Main>.Instance.StartMainGame("Stage_Office1_48F_Demo", "StartPoint_FromOuterStair", false);
 			};
-			ui_Title.ShowWithFade(fadeTime, callback);
+			ui_Title.HideWithFade(fadeTime, callback);
 		}
 
 		public void ExitGame()

@@ -17,6 +17,12 @@ public class EventDelegate
 		return ed;
 	}
 
+	public static EventDelegate Set(List<EventDelegate> list, Callback callback)
+	{
+		list.Clear();
+		return Add(list, callback);
+	}
+
 	public static void Execute(List<EventDelegate> list)
 	{
 		if (list == null) return;
