@@ -9,15 +9,6 @@ namespace Game.Tests
 {
 	public class CutSceneTests
 	{
-		/// <summary>Adds a sheet to the loaded scenario asset; a row is "type|string|float|text".</summary>
-		static void Sheet(string name, params string[] rows)
-		{
-			var sheet = new Entity_CutSceneScenario.Sheet { name = name };
-			foreach (var r in rows.Select(r => (r + "|||").Split('|')))
-				sheet.list.Add(new Entity_CutSceneScenario.Param { eventType = r[0], param_string = r[1], param_float = r[2] == "" ? 0 : float.Parse(r[2]), name = r[3], voiceFileName = "" });
-			((Entity_CutSceneScenario)Resources.Load("Scenarios/CutSceneScenario_English")).sheets.Add(sheet);
-		}
-
 		static void Until(GameHost game, Func<bool> done, int max = 400)
 		{
 			for (int i = 0; i < max; i++) { if (done()) return; game.Frames(1); }
@@ -37,7 +28,7 @@ namespace Game.Tests
 		public void CutSceneModesWaitForButtonOrTime()
 		{
 			if (Sandbox.Run(this)) return;
-			Sheet("CS_Modes", "SetMode|ButtonWait", "SetStyle|LetterBox", "ShowText||1|Letterbox line",
+			TestStage.Sheet("CS_Modes", "SetMode|ButtonWait", "SetStyle|LetterBox", "ShowText||1|Letterbox line",
 				"SetStyle|MiddleOverlay", "ShowText||5|Middle line", "SetMode|Auto", "SetStyle|FullScreenText", "ShowText||1|Full line",
 				"SetStyle|HighResEndroll", "ShowText||1|Credits line", "SetStyle|HighResFullScreenText", "ShowText||1|High line",
 				"EndScene_ToInGame_WithFade|Far|1");
@@ -70,10 +61,10 @@ namespace Game.Tests
 		public void CutSceneEndRowsChainPlayLoadStageAndTitle()
 		{
 			if (Sandbox.Run(this)) return;
-			Sheet("CS_A", "SetMode|Auto", "SetStyle|LetterBox", "ShowText||1|A line", "EndScene_SetNextScenario|CS_B");
-			Sheet("CS_B", "Wait||1", "ShowText||1|B line", "EndScene_ToInGame|Far");
-			Sheet("CS_C", "SetNextLoadStageStartPositonName|Door", "EndScene_LoadStage|Stage_CS2");
-			Sheet("CS_D", "EndScene_BackToTitle");
+			TestStage.Sheet("CS_A", "SetMode|Auto", "SetStyle|LetterBox", "ShowText||1|A line", "EndScene_SetNextScenario|CS_B");
+			TestStage.Sheet("CS_B", "Wait||1", "ShowText||1|B line", "EndScene_ToInGame|Far");
+			TestStage.Sheet("CS_C", "SetNextLoadStageStartPositonName|Door", "EndScene_LoadStage|Stage_CS2");
+			TestStage.Sheet("CS_D", "EndScene_BackToTitle");
 			CutSceneTrigger trigger = null;
 			TestStage.Register("Stage_CS2", s => s.Point("Door", new Vector3(2, 0, 2)).cutSceneName = "CS_D");
 			var game = Play(s =>
@@ -101,7 +92,7 @@ namespace Game.Tests
 		public void CutSceneEndRowGoesToHighResTitle()
 		{
 			if (Sandbox.Run(this)) return;
-			Sheet("CS_H", "EndScene_GoToHighResToTitle");
+			TestStage.Sheet("CS_H", "EndScene_GoToHighResToTitle");
 			var game = Play(s => s.Stage.stageAutoStartCutScene = "CS_H");
 			Assert.True(Main.Instance.highResEffects.activeSelf);
 			Until(game, () => HighResEffects.Instance.StartButtonEnabled, 200);
@@ -116,7 +107,7 @@ namespace Game.Tests
 		public void NumberLockOpensWithItsMessageAndScene()
 		{
 			if (Sandbox.Run(this)) return;
-			Sheet("CS_Open", "SetMode|Auto", "SetStyle|LetterBox", "ShowText||1|Case opened", "EndScene_ToInGame");
+			TestStage.Sheet("CS_Open", "SetMode|Auto", "SetStyle|LetterBox", "ShowText||1|Case opened", "EndScene_ToInGame");
 			PuzzleTrigger lockTrigger = null;
 			var game = Play(s =>
 			{
@@ -141,7 +132,7 @@ namespace Game.Tests
 		public void ContainerPuzzleSolvedWhenKeyContainerReachesGoal()
 		{
 			if (Sandbox.Run(this)) return;
-			Sheet("CS_Crane", "SetMode|Auto", "SetStyle|LetterBox", "ShowText||1|Key found", "EndScene_ToInGame");
+			TestStage.Sheet("CS_Crane", "SetMode|Auto", "SetStyle|LetterBox", "ShowText||1|Key found", "EndScene_ToInGame");
 			StageObject.ContainerPuzzleTrigger crane = null;
 			Collider key = null, goal = null;
 			var game = Play(s =>
@@ -200,7 +191,7 @@ namespace Game.Tests
 		public void SoftwareResetReturnsToTitleWhereOneClickStartsOneGame()
 		{
 			if (Sandbox.Run(this)) return;
-			Sheet("CS_Opening", "EndScene_ToInGame|Start");
+			TestStage.Sheet("CS_Opening", "EndScene_ToInGame|Start");
 			TestStage.Register("Stage_Opening", s => s.Stage.stageAutoStartCutScene = "CS_Opening");
 			var game = StartTests.FirstStart();
 			var title = UIBase<UI_Title>.Instance;

@@ -10,32 +10,6 @@ namespace Game.Tests
 {
 	public class EnemyTests
 	{
-		// An enemy as a stage holds it: agent and audio on its object, the animator (with the event
-		// receiver) on its body, an attack collider and a hit area.
-		static EnemyBase Enemy(TestStage s, Vector3 position)
-		{
-			var go = CoreScene.Child(s.Room.transform, "Enemy");
-			var e = go.AddComponent<EnemyBase>();
-			e.navMeshAgent = go.GetComponent<NavMeshAgent>();
-			e.audioSource = go.GetComponent<AudioSource>();
-			e.bodyObject = CoreScene.Child(go.transform, "Body", typeof(Animator), typeof(EnemyAnimatorEventReciever), typeof(MeshRenderer));
-			e.animator = e.bodyObject.GetComponent<Animator>();
-			e.attackAreaColliderList = new List<Collider> { CoreScene.Child(go.transform, "Attack", typeof(BoxCollider)).GetComponent<Collider>() };
-			e.hitArea = CoreScene.Child(go.transform, "HitArea", typeof(BoxCollider), typeof(EnemyHitArea));
-			CoreScene.Wire(e);
-			go.transform.position = position;
-			return e;
-		}
-
-		// A sheet added to the loaded scenario asset; a row is "type|string|float".
-		static void Sheet(string name, params string[] rows)
-		{
-			var sheet = new Entity_CutSceneScenario.Sheet { name = name };
-			foreach (var r in rows.Select(r => (r + "||").Split('|')))
-				sheet.list.Add(new Entity_CutSceneScenario.Param { eventType = r[0], param_string = r[1], param_float = r[2] == "" ? 0 : float.Parse(r[2]), name = "", voiceFileName = "" });
-			((Entity_CutSceneScenario)Resources.Load("Scenarios/CutSceneScenario_English")).sheets.Add(sheet);
-		}
-
 		static int Life { get { return PlayerStatus.Instance.CurrentLifePoint; } }
 
 		static Collider HeroHitArea { get { return TestStage.Hero.playerEntity.hitArea.GetComponent<Collider>(); } }
@@ -46,7 +20,7 @@ namespace Game.Tests
 			if (Sandbox.Run(this)) return;
 			EnemyBase enemy = null;
 			SavePointTrigger save = null;
-			var game = TestStage.Play("Stage_E", s => { enemy = Enemy(s, new Vector3(5, 0, 5)); save = s.Add<SavePointTrigger>("Save"); });
+			var game = TestStage.Play("Stage_E", s => { enemy = s.Enemy("Enemy", new Vector3(5, 0, 5)); save = s.Add<SavePointTrigger>("Save"); });
 			var start = enemy.transform.position;
 			game.Frames(5);
 			Assert.NotEqual(start, enemy.transform.position);
@@ -146,7 +120,7 @@ namespace Game.Tests
 				valve.scenarioName = "GasOff";
 				valve.isStartWithoutDialogue = valve.isOneTimeAction = true;
 			});
-			Sheet("GasOff", "SetStatusChangableObjectStateInCutScene|Gas|2", "Wait||1", "SetStatusChangableObject_StageName|Stage_G", "SetStatusChangableObjectState|Gas|0", "EndScene_ToInGame");
+			TestStage.Sheet("GasOff", "SetStatusChangableObjectStateInCutScene|Gas|2", "Wait||1", "SetStatusChangableObject_StageName|Stage_G", "SetStatusChangableObjectState|Gas|0", "EndScene_ToInGame");
 			Engine.TriggerEnter(gas.thisCollider, HeroHitArea);
 			game.Frames(20);
 			Assert.Equal(90, Life);
@@ -179,7 +153,7 @@ namespace Game.Tests
 				save.restartPoint = s.Point("SavePoint", new Vector3(4, 0, 4)).transform;
 			});
 			var game = StartTests.FirstStart();
-			Sheet("Opening", "SetNextLoadStageStartPositonName|Start", "EndScene_LoadStage|Stage_D");
+			TestStage.Sheet("Opening", "SetNextLoadStageStartPositonName|Start", "EndScene_LoadStage|Stage_D");
 			foreach (var c in new[] { "wait 100", "Attack", "wait 100", "Accept", "wait 300" }) game.Command(c);
 			TestStage.Touch(save);
 			foreach (var c in new[] { "Accept", "wait 10", "Accept", "wait 30", "Accept", "Accept", "wait 80", "Cancel", "wait 20" }) game.Command(c);
@@ -250,7 +224,7 @@ namespace Game.Tests
 				tape.scenarioName = "FX";
 				tape.isStartWithoutDialogue = tape.isOneTimeAction = true;
 			});
-			Sheet("FX", "ScreenBlackOut", "EnableAnalogGlitch", "EnableDigitalGlitch", "EnableUpperCanvasAnalogGlitch", "WhiteNoiseEffectEnableInCutScene", "ShowVideoMark", "Wait||6",
+			TestStage.Sheet("FX", "ScreenBlackOut", "EnableAnalogGlitch", "EnableDigitalGlitch", "EnableUpperCanvasAnalogGlitch", "WhiteNoiseEffectEnableInCutScene", "ShowVideoMark", "Wait||6",
 				"ScreenFadeIn||1", "WhiteNoiseEffectDisableInCutScene", "DisableAnalogGlitch", "DisableDigitalGlitch", "DisableUpperCanvasAnalogGlitch", "EndScene_ToInGame");
 			var fx = ScreenEffect.Instance;
 			var marks = fx.upperCanvasEffects;

@@ -23,16 +23,11 @@ namespace Game.Tests
 
 		static WeaponEntityBase Weapon(Item name) { return TestStage.Hero.wem.weaponEntityList.Find(w => w.weaponName == name); }
 
-		// An enemy 2 m in front of the start point, as a stage scene holds one.
+		// An enemy 2 m in front of the start point.
 		static EnemyBase Enemy(TestStage s)
 		{
-			var e = s.Add<EnemyBase>("Enemy");
-			e.transform.position = new Vector3(0, 0, 2);
+			var e = s.Enemy("Enemy", new Vector3(0, 0, 2));
 			e.life = 50;
-			e.attackAreaColliderList = new System.Collections.Generic.List<Collider>();
-			e.animator.gameObject.AddComponent<EnemyAnimatorEventReciever>();
-			e.hitArea.AddComponent<BoxCollider>().isTrigger = true;
-			e.hitArea.AddComponent<EnemyHitArea>();
 			return e;
 		}
 

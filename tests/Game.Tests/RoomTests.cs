@@ -10,25 +10,8 @@ namespace Game.Tests
 {
 	public class RoomTests
 	{
-		// An enemy as a stage scene holds it (agent and audio on it, an animator child with its event receiver).
-		static EnemyBase Enemy(Transform room, string name, Vector3 pos, float speed = 0)
-		{
-			var go = CoreScene.Child(room, name);
-			go.transform.position = pos;
-			var e = go.AddComponent<EnemyBase>();
-			e.navMeshAgent = go.GetComponent<NavMeshAgent>();
-			e.navMeshAgent.speed = speed;
-			e.audioSource = go.GetComponent<AudioSource>();
-			e.animator = CoreScene.Add<Animator>(go.transform, "Body");
-			e.animator.gameObject.AddComponent<EnemyAnimatorEventReciever>();
-			e.animator.gameObject.AddComponent<MeshRenderer>();
-			e.bodyObject = e.animator.gameObject;
-			e.hitArea = CoreScene.Add<EnemyHitArea>(go.transform, "HitArea").gameObject;
-			e.hitArea.AddComponent<BoxCollider>();
-			e.attackAreaColliderList = new List<Collider>();
-			CoreScene.Wire(e);
-			return e;
-		}
+		// An enemy that does not walk (its agent has no speed).
+		static EnemyBase Still(EnemyBase e) { e.navMeshAgent.speed = 0; return e; }
 
 		// A second room with its own start point.
 		static RoomParent Room2(TestStage s, Vector3 point)
@@ -52,7 +35,7 @@ namespace Game.Tests
 				door = Door(s, s.Room.transform, s.Stage.stageStartPointList[1]);
 				back = Door(s, room2.transform, s.Stage.stageStartPointList[0]);
 				s.Room.GetComponent<BoxCollider>().center = new Vector3(-20, 0, 0);
-				e = Enemy(s.Room.transform, "Enemy", new Vector3(-20, 0, 0), 3.5f);
+				e = s.Enemy("Enemy", new Vector3(-20, 0, 0));
 			});
 			Assert.True(st.Stage.CheckCurrentRoomParent(st.Room));
 			Assert.False(room2.gameObject.activeSelf);
@@ -89,9 +72,9 @@ namespace Game.Tests
 			var game = TestStage.Play("Stage_R", s =>
 			{
 				Room2(s, Vector3.zero);
-				dead = Enemy(s.Room.transform, "Dead", new Vector3(0, 0, 1));
-				Enemy(s.Room.transform, "Far", new Vector3(-1, 0, 4));
-				near = Enemy(s.Room.transform, "Near", new Vector3(1, 0, 2.5f));
+				dead = Still(s.Enemy("Dead", new Vector3(0, 0, 1)));
+				Still(s.Enemy("Far", new Vector3(-1, 0, 4)));
+				near = Still(s.Enemy("Near", new Vector3(1, 0, 2.5f)));
 			});
 			PlayerStatus.Instance.AddInventoryWeapon(MultiLang.ItemName.PISTOL, true);
 			dead.DamageFromPlayer(999);
@@ -112,7 +95,7 @@ namespace Game.Tests
 			var game = TestStage.Play("Stage_R", s =>
 			{
 				s.Room.GetComponent<BoxCollider>().center = new Vector3(20, 0, 0);
-				e = Enemy(s.Room.transform, "Enemy", new Vector3(20, 0, 0), 3.5f);
+				e = s.Enemy("Enemy", new Vector3(20, 0, 0));
 			});
 			game.Frames(40);
 			game.Command("Pause");
@@ -136,7 +119,7 @@ namespace Game.Tests
 				area = s.Room.GetComponent<BoxCollider>();
 				area.center = new Vector3(20, 0, 0);
 				area.size = new Vector3(6, 2, 6);
-				e = Enemy(s.Room.transform, "Enemy", new Vector3(20, 0, 0), 3.5f);
+				e = s.Enemy("Enemy", new Vector3(20, 0, 0));
 			});
 			var seen = new HashSet<Vector3>();
 			for (int i = 0; i < 200; i++)

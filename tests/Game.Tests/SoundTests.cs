@@ -146,18 +146,8 @@ namespace Game.Tests
 		public void CutSceneSoundRowsPlayAndWaitForVoice()
 		{
 			if (Sandbox.Run(this)) return;
-			var rows = new[] { "SetStyle/LetterBox", "SetMode/Auto", "PlayBGM/Dread", "PlaySE/Thud", "PlayJingle/Sting", "ShowText/Hello/Voice_01", "ShowText/Bye", "EndScene_ToInGame/Start" };
-			foreach (var lang in new[] { "English", "Japanese" })
-			{
-				var sheet = new Entity_CutSceneScenario.Sheet { name = "SoundTest" };
-				foreach (var r in rows)
-				{
-					var p = r.Split('/');
-					bool text = p[0] == "ShowText";
-					sheet.list.Add(new Entity_CutSceneScenario.Param { eventType = p[0], name = text ? p[1] : "", param_string = text ? "" : p.ElementAtOrDefault(1), voiceFileName = p.ElementAtOrDefault(2), param_float = text ? 0.5f : 0 });
-				}
-				Resources.Load<Entity_CutSceneScenario>("Scenarios/CutSceneScenario_" + lang).sheets.Add(sheet);
-			}
+			TestStage.Sheet("SoundTest", "SetStyle|LetterBox", "SetMode|Auto", "PlayBGM|Dread", "PlaySE|Thud", "PlayJingle|Sting",
+				"ShowText||0.5|Hello|Voice_01", "ShowText||0.5|Bye", "EndScene_ToInGame|Start");
 			CutSceneTrigger trigger = null;
 			var game = TestStage.Play("Stage_C", s =>
 			{

@@ -4,6 +4,7 @@
 // probe reaching a trigger.
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using Host;
 using StageObject;
 using UnityEngine;
@@ -56,6 +57,36 @@ namespace Game.Tests
 			var c = CoreScene.Add<T>(parent ?? Room.transform, name);
 			CoreScene.Wire(c);
 			return c;
+		}
+
+		/// <summary>An enemy as a stage holds it: agent and audio on its object, the animator with
+		/// the event receiver on its body, an attack collider and a hit area.</summary>
+		public EnemyBase Enemy(string name, Vector3 position, Transform parent = null)
+		{
+			var go = CoreScene.Child(parent ?? Room.transform, name);
+			var e = go.AddComponent<EnemyBase>();
+			e.navMeshAgent = go.GetComponent<NavMeshAgent>();
+			e.audioSource = go.GetComponent<AudioSource>();
+			e.bodyObject = CoreScene.Child(go.transform, "Body", typeof(Animator), typeof(EnemyAnimatorEventReciever), typeof(MeshRenderer));
+			e.animator = e.bodyObject.GetComponent<Animator>();
+			e.attackAreaColliderList = new List<Collider> { CoreScene.Child(go.transform, "Attack", typeof(BoxCollider)).GetComponent<Collider>() };
+			e.hitArea = CoreScene.Child(go.transform, "HitArea", typeof(BoxCollider), typeof(EnemyHitArea));
+			CoreScene.Wire(e);
+			go.transform.position = position;
+			return e;
+		}
+
+		/// <summary>Test data: a scenario sheet added to both loaded scenario files; a row is
+		/// "eventType|param_string|param_float|text|voiceFileName".</summary>
+		public static void Sheet(string name, params string[] rows)
+		{
+			foreach (var lang in new[] { "English", "Japanese" })
+			{
+				var sheet = new Entity_CutSceneScenario.Sheet { name = name };
+				foreach (var r in rows.Select(r => (r + "||||").Split('|')))
+					sheet.list.Add(new Entity_CutSceneScenario.Param { eventType = r[0], param_string = r[1], param_float = r[2] == "" ? 0 : float.Parse(r[2]), name = r[3], voiceFileName = r[4] });
+				Resources.Load<Entity_CutSceneScenario>("Scenarios/CutSceneScenario_" + lang).sheets.Add(sheet);
+			}
 		}
 
 		public static Player Hero { get { return Main.Instance.Player; } }

@@ -258,9 +258,7 @@ namespace Game.Tests
 		public void HighResMessageShowsItsLinesThenMovesTheHero()
 		{
 			if (Sandbox.Run(this)) return;
-			var sheet = new Entity_CutSceneScenario.Sheet { name = "HighRes_Test" };
-			sheet.list.Add(new Entity_CutSceneScenario.Param { name = "Who is there?" });
-			Resources.Load<Entity_CutSceneScenario>("Scenarios/CutSceneScenario_English").sheets.Add(sheet);
+			TestStage.Sheet("HighRes_Test", "|||Who is there?");
 			HighResMessageTrigger message = null;
 			var game = TestStage.Play("Stage_T", s =>
 			{
