@@ -58,6 +58,13 @@ namespace Host
 			return true;
 		}
 
+		/// <summary>Several commands, in order.</summary>
+		public GameHost Commands(params string[] lines)
+		{
+			foreach (var line in lines) Command(line);
+			return this;
+		}
+
 		public bool Quit { get { return Engine.QuitRequested; } }
 
 		/// <summary>The text on screen: every enabled, non-empty label whose panels are all shown, in

@@ -119,7 +119,7 @@ namespace Game.Tests
 			TestStage.Touch(lockTrigger);
 			Assert.Contains("Check", game.Screen());
 			game.Command("Accept");
-			foreach (var c in new[] { "Down", "Left", "Down" }) game.Command(c);
+			game.Commands("Down", "Left", "Down");
 			Assert.Contains("Unlocked the door.", game.Screen());
 			Until(game, () => game.Screen().Contains("Case opened"), 60);
 			Until(game, () => UIBase<UI_InGame>.Instance.GetComponent<UIPanel>().enabled, 60);

@@ -154,9 +154,9 @@ namespace Game.Tests
 			});
 			var game = StartTests.FirstStart();
 			TestStage.Sheet("Opening", "SetNextLoadStageStartPositonName|Start", "EndScene_LoadStage|Stage_D");
-			foreach (var c in new[] { "wait 100", "Attack", "wait 100", "Accept", "wait 300" }) game.Command(c);
+			game.Commands("wait 100", "Attack", "wait 100", "Accept", "wait 300");
 			TestStage.Touch(save);
-			foreach (var c in new[] { "Accept", "wait 10", "Accept", "wait 30", "Accept", "Accept", "wait 80", "Cancel", "wait 20" }) game.Command(c);
+			game.Commands("Accept", "wait 10", "Accept", "wait 30", "Accept", "Accept", "wait 80", "Cancel", "wait 20");
 			Assert.True(SaveDataFileIO.Instance.IsGameSaveDataExist());
 			Engine.TriggerEnter(gas.thisCollider, HeroHitArea);
 			game.Frames(100);
@@ -201,7 +201,7 @@ namespace Game.Tests
 		{
 			if (Sandbox.Run(this)) return;
 			var game = StartTests.FirstStart();
-			foreach (var c in new[] { "wait 100", "Attack", "wait 100", "Down", "Accept", "wait 30" }) game.Command(c);
+			game.Commands("wait 100", "Attack", "wait 100", "Down", "Accept", "wait 30");
 			var icon = UIBase<UI_Menu>.Instance.upperUIButton_LR[0].label;
 			Assert.Contains("[Joystick not detected]", game.Screen());
 			Assert.Equal("Q)", icon.text);
@@ -280,7 +280,7 @@ namespace Game.Tests
 				pistol.itemName = MultiLang.ItemName.PISTOL;
 			});
 			TestStage.Touch(pistol);
-			foreach (var c in new[] { "Accept", "wait 20", "Accept", "wait 5" }) game.Command(c);
+			game.Commands("Accept", "wait 20", "Accept", "wait 5");
 			Assert.True(PlayerStatus.Instance.CheckHasWeapon(MultiLang.ItemName.PISTOL));
 			Assert.Equal(MultiLang.ItemName.PISTOL, PlayerStatus.Instance.EquipmentWeaponName);
 			foreach (var t in triggers) { TestStage.Touch(t); game.Frames(5); }

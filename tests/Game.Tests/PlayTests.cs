@@ -37,7 +37,7 @@ namespace Game.Tests
 			if (Sandbox.Run(this)) return;
 			TestStage.Register("Stage_Opening", s => s.Stage.stageAutoStartCutScene = "Office2_First");
 			var game = StartTests.FirstStart();
-			foreach (var c in new[] { "wait 150", "Accept", "wait 100" }) game.Command(c);
+			game.Commands("wait 150", "Accept", "wait 100");
 			Assert.Contains("> New Game", game.Screen());
 			game.Command("Accept");
 			game.Frames(150);
@@ -147,7 +147,6 @@ namespace Game.Tests
 			Assert.True(t.position.z > 1);
 		}
 
-		static void Commands(GameHost game, params string[] commands) { foreach (var c in commands) game.Command(c); }
 
 		[Fact]
 		public void MenuItemsHealAndSwitchTheLightWhoseSceneTheLogShowsAfterReopening()
@@ -161,16 +160,16 @@ namespace Game.Tests
 			game.Command("Accept");
 			Assert.Contains("80 %", game.Screen());
 			Assert.Contains("x1", game.Screen());
-			Commands(game, "Down", "Accept", "wait 5");
+			game.Commands("Down", "Accept", "wait 5");
 			Assert.True(GameProgressManager.Instance.CheckScenarioPlayed("1_1_2_GetLight"));
 			Assert.True(light.activeSelf);
-			Commands(game, "Menu", "MenuRight", "MenuRight");
+			game.Commands("Menu", "MenuRight", "MenuRight");
 			var log = UIBase<UI_Menu>.Instance.logTextLabel;
 			Assert.Contains("------", game.Screen());
 			float y = log.transform.position.y;
 			game.Command("Down");
 			Assert.True(log.transform.position.y > y);
-			Commands(game, "MenuRight", "MenuRight", "Down", "Accept");
+			game.Commands("MenuRight", "MenuRight", "Down", "Accept");
 			Assert.Contains("Off", game.Screen());
 			game.Command("Menu");
 			Assert.False(light.activeSelf);
@@ -181,9 +180,9 @@ namespace Game.Tests
 		{
 			if (Sandbox.Run(this)) return;
 			var game = Play(s => { Status.AddInventoryWeapon(Item.PISTOL); Status.AddInventoryWeapon(Item.PIPEWRENCH); });
-			Commands(game, "Menu", "MenuRight");
+			game.Commands("Menu", "MenuRight");
 			Assert.Contains("Pistol", game.Screen());
-			Commands(game, "Accept", "Menu");
+			game.Commands("Accept", "Menu");
 			Assert.Equal(Item.PISTOL, Status.EquipmentWeaponName);
 			Assert.True(Weapon(Item.PISTOL).gameObject.activeSelf);
 			Assert.False(Weapon(Item.PIPEWRENCH).gameObject.activeSelf);
@@ -201,7 +200,7 @@ namespace Game.Tests
 			if (Sandbox.Run(this)) return;
 			var game = Play();
 			var before = Settings();
-			Commands(game, "Menu", "MenuLeft", "Right", "Down", "Right", "Down", "Down", "Down", "Right", "Down", "Right");
+			game.Commands("Menu", "MenuLeft", "Right", "Down", "Right", "Down", "Down", "Down", "Right", "Down", "Right");
 			var changed = Settings();
 			for (int i = 0; i < 4; i++)
 			{
@@ -210,16 +209,16 @@ namespace Game.Tests
 			}
 			game.Command("Menu");
 			Assert.Contains("Save the settings?", game.Screen());
-			Commands(game, "Accept", "wait 3");
+			game.Commands("Accept", "wait 3");
 			Assert.True(SaveDataFileIO.Instance.IsSystemSaveDataExist());
 			Assert.True(UIBase<UI_InGame>.Instance.GetComponent<UIPanel>().enabled);
-			Commands(game, "Menu", "MenuLeft", "Right", "MenuRight");
+			game.Commands("Menu", "MenuLeft", "Right", "MenuRight");
 			Assert.Contains("Do you want to save?", game.Screen());
-			Commands(game, "Cancel", "wait 3");
+			game.Commands("Cancel", "wait 3");
 			Assert.Equal(changed, Settings());
-			Commands(game, "MenuLeft", "Up", "Accept");
+			game.Commands("MenuLeft", "Up", "Accept");
 			Assert.Contains("Back to Title", game.Screen());
-			Commands(game, "Accept", "wait 3");
+			game.Commands("Accept", "wait 3");
 			Assert.Equal(Main.GlobalState.Title, Main.Instance.currentState);
 		}
 	}

@@ -24,12 +24,6 @@ namespace Game.Tests
 			});
 		}
 
-		static GameHost Run(GameHost game, params string[] commands)
-		{
-			foreach (var c in commands) game.Command(c);
-			return game;
-		}
-
 		/// <summary>The stage opened alone; the hero touches the save point and opens the slot list.</summary>
 		static GameHost OpenSaveList(string scene, float x)
 		{
@@ -37,7 +31,7 @@ namespace Game.Tests
 			var game = new GameHost(scene);
 			game.Frames(60);
 			TestStage.Touch(savePoint);
-			return Run(game, "wait 1", "Accept", "wait 10", "Accept", "wait 20");
+			return game.Commands("wait 1", "Accept", "wait 10", "Accept", "wait 20");
 		}
 
 		/// <summary>The title menu after a first start, the two stages registered.</summary>
@@ -45,7 +39,7 @@ namespace Game.Tests
 		{
 			Register("Stage_Office1_48F", 2);
 			Register("Stage_Office1_49F", 4);
-			return Run(StartTests.FirstStart(), "wait 100", "Attack", "wait 100");
+			return StartTests.FirstStart().Commands("wait 100", "Attack", "wait 100");
 		}
 
 		static void AssertPlaying(string scene, float x)
@@ -59,11 +53,11 @@ namespace Game.Tests
 		public void OptionsSavedAfterYesAndKeptAcrossRestart()
 		{
 			if (Sandbox.Run(this)) return;
-			var game = Run(StartTests.FirstStart(), "wait 100", "Attack", "wait 100", "Down", "Accept", "wait 30", "Right", "Down", "Down", "Down", "Right", "Accept", "wait 5");
+			var game = StartTests.FirstStart().Commands("wait 100", "Attack", "wait 100", "Down", "Accept", "wait 30", "Right", "Down", "Down", "Down", "Right", "Accept", "wait 5");
 			Assert.Contains("日本語", game.Screen());
 			Assert.Equal(GamePadSetting.PadAxis.Digital1, GameController.Instance.GetCurrentPadAxis());
 			Assert.DoesNotContain("ニューゲーム", game.Screen());
-			Run(game, "Accept", "wait 40");
+			game.Commands("Accept", "wait 40");
 			Assert.Contains("> ニューゲーム", game.Screen());
 			Sandbox.Restart(this, nameof(BootsWithSavedOptions));
 		}
@@ -80,10 +74,10 @@ namespace Game.Tests
 		public void OptionsCancelRestoresSavedSettings()
 		{
 			if (Sandbox.Run(this)) return;
-			var game = Run(StartTests.FirstStart(), "wait 100", "Attack", "wait 100", "Down", "Accept", "wait 30", "Right", "Down", "Right", "Accept", "wait 5", "Cancel", "wait 40");
+			var game = StartTests.FirstStart().Commands("wait 100", "Attack", "wait 100", "Down", "Accept", "wait 30", "Right", "Down", "Right", "Accept", "wait 5", "Cancel", "wait 40");
 			Assert.Contains("> New Game", game.Screen());
 			Assert.Equal(SystemLanguage.English, MultiLanguageManager.Instance.GetGameLanguage());
-			Run(game, "Down", "Accept", "wait 30");
+			game.Commands("Down", "Accept", "wait 30");
 			Assert.Contains("English", game.Screen());
 			Assert.Contains("Soft", game.Screen());
 		}
@@ -104,28 +98,28 @@ namespace Game.Tests
 			if (Sandbox.Run(this)) return;
 			var game = OpenSaveList("Stage_Office1_48F", 2);
 			Assert.DoesNotContain("Overwrite this save?", game.Screen());
-			Run(game, "Down", "Down", "Accept", "wait 5");
+			game.Commands("Down", "Down", "Accept", "wait 5");
 			Assert.Contains("Overwrite this save?", game.Screen());
-			Run(game, "Accept", "wait 30");
+			game.Commands("Accept", "wait 30");
 			string file = Path.Combine(Dir, "GameSaveData2.json");
 			Assert.Equal(new[] { file }, Directory.GetFiles(Dir, "GameSaveData*"));
 			Assert.Contains("Office 1, 48F", game.Screen());
 			var written = File.GetLastWriteTimeUtc(file);
-			Run(game, "Accept", "wait 5");
+			game.Commands("Accept", "wait 5");
 			Assert.Contains("Overwrite this save?", game.Screen());
 			Assert.Equal(written, File.GetLastWriteTimeUtc(file));
-			Run(game, "Accept", "wait 30");
+			game.Commands("Accept", "wait 30");
 			Assert.NotEqual(written, File.GetLastWriteTimeUtc(file));
 		}
 
 		/// <summary>Saves into slot 1 on 48F, then, in a new program, into slot 0 on 49F.</summary>
 		public void TwoSaves()
 		{
-			Run(OpenSaveList("Stage_Office1_48F", 2), "Down", "Accept", "wait 5", "Accept", "wait 30");
+			OpenSaveList("Stage_Office1_48F", 2).Commands("Down", "Accept", "wait 5", "Accept", "wait 30");
 			Sandbox.Restart(this, nameof(SaveOn49F));
 		}
 
-		public void SaveOn49F() { Run(OpenSaveList("Stage_Office1_49F", 4), "Accept", "wait 5", "Accept", "wait 30"); }
+		public void SaveOn49F() { OpenSaveList("Stage_Office1_49F", 4).Commands("Accept", "wait 5", "Accept", "wait 30"); }
 
 		[Fact]
 		public void ContinueResumesNewestSave()
@@ -139,7 +133,7 @@ namespace Game.Tests
 		{
 			var game = TitleMenu();
 			Assert.Contains("> Continue", game.Screen());
-			Run(game, "Accept", "wait 150");
+			game.Commands("Accept", "wait 150");
 			AssertPlaying("Stage_Office1_49F", 4);
 		}
 
@@ -153,14 +147,14 @@ namespace Game.Tests
 
 		public void Load()
 		{
-			var game = Run(TitleMenu(), "Down", "Accept", "wait 30");
+			var game = TitleMenu().Commands("Down", "Accept", "wait 30");
 			Assert.Contains("Office 1, 49F", game.Screen());
-			Run(game, "Down");
+			game.Commands("Down");
 			Assert.Contains("Office 1, 48F", game.Screen());
 			Assert.DoesNotContain("Office 1, 49F", game.Screen());
-			Run(game, "Up");
+			game.Commands("Up");
 			Assert.Contains("Office 1, 49F", game.Screen());
-			Run(game, "Down", "Accept", "wait 150");
+			game.Commands("Down", "Accept", "wait 150");
 			AssertPlaying("Stage_Office1_48F", 2);
 		}
 	}

@@ -13,9 +13,7 @@ namespace Game.Tests
 		/// that the system settings exist for the next start.</summary>
 		public static GameHost FirstStart()
 		{
-			var game = new GameHost();
-			foreach (var c in new[] { "wait 10", "Accept", "wait 40", "Accept", "wait 40", "Accept", "wait 60" }) game.Command(c);
-			return game;
+			return new GameHost().Commands("wait 10", "Accept", "wait 40", "Accept", "wait 40", "Accept", "wait 60");
 		}
 
 		[Fact]

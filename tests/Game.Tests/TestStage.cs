@@ -32,7 +32,7 @@ namespace Game.Tests
 		{
 			Register(scene, build);
 			var game = StartTests.FirstStart();
-			foreach (var c in new[] { "wait 100", "Accept", "wait 100" }) game.Command(c);
+			game.Commands("wait 100", "Accept", "wait 100");
 			Main.Instance.StartMainGame(scene, startPoint);
 			game.Frames(100);
 			return game;

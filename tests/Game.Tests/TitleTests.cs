@@ -10,11 +10,6 @@ namespace Game.Tests
 {
 	public class TitleTests
 	{
-		static void Run(GameHost game, params string[] commands)
-		{
-			foreach (var c in commands) game.Command(c);
-		}
-
 		/// <summary>Test data: "Stage_Opening" (new game) opens with the sheet "Opening" in both
 		/// languages: one line, then the end row (to point "Start" or stage param).</summary>
 		static void Opening(string end, Action<TestStage> build = null, string param = "Start")
@@ -33,7 +28,7 @@ namespace Game.Tests
 		static GameHost Menu()
 		{
 			var game = StartTests.FirstStart();
-			Run(game, "wait 60", "Attack", "wait 100");
+			game.Commands("wait 60", "Attack", "wait 100");
 			return game;
 		}
 
@@ -42,11 +37,11 @@ namespace Game.Tests
 		{
 			if (Sandbox.Run(this)) return;
 			var game = new GameHost();
-			Run(game, "wait 10", "Accept", "wait 40");
+			game.Commands("wait 10", "Accept", "wait 40");
 			Assert.Equal("日本語\n> English", game.Screen());
-			Run(game, "Accept", "wait 40");
+			game.Commands("Accept", "wait 40");
 			Assert.Equal("CRT Hard\n> CRT Soft\nCRT Off", game.Screen());
-			Run(game, "Down", "Accept", "wait 100");
+			game.Commands("Down", "Accept", "wait 100");
 			Assert.Equal("v 2.0.1\nPress any button", game.Screen());
 			Sandbox.Restart(this, nameof(SecondStart));
 		}
@@ -54,7 +49,7 @@ namespace Game.Tests
 		public void SecondStart()
 		{
 			var game = new GameHost();
-			Run(game, "wait 10", "Accept", "wait 100");
+			game.Commands("wait 10", "Accept", "wait 100");
 			Assert.Equal("v 2.0.1\nPress any button", game.Screen());
 			Assert.Equal("Off", ScreenEffect.Instance.GetCRTEffectModeName());
 		}
@@ -66,18 +61,18 @@ namespace Game.Tests
 			Opening("EndScene_ToInGame", s => s.Add<OneLineCutSceneTrigger>("Note").oneLineScenario = MultiLang.OneLineScenario.DOOR_LOCKED);
 			var game = Menu();
 			Assert.Equal("> New Game\nOptions\nExit\nv 2.0.1", game.Screen());
-			Run(game, "Accept", "wait 60");
+			game.Commands("Accept", "wait 60");
 			Assert.True(UIBase<UI_Loading>.Instance.GetComponent<UIPanel>().enabled);
 			Assert.Equal("", game.Screen());
-			Run(game, "wait 60");
+			game.Commands("wait 60");
 			Assert.Equal("Hello", game.Screen());
-			Run(game, "wait 20");
+			game.Commands("wait 20");
 			Assert.Equal("Hello\nNext", game.Screen());
-			Run(game, "Accept", "wait 20");
+			game.Commands("Accept", "wait 20");
 			TestStage.Touch(UnityEngine.Object.FindObjectOfType<OneLineCutSceneTrigger>());
-			Run(game, "wait 1");
+			game.Commands("wait 1");
 			Assert.Equal("Check", game.Screen());
-			Run(game, "Accept");
+			game.Commands("Accept");
 			Assert.Equal("The door is locked.", game.Screen());
 		}
 
@@ -87,13 +82,13 @@ namespace Game.Tests
 			if (Sandbox.Run(this)) return;
 			Opening("EndScene_ToInGame");
 			var game = Menu();
-			Run(game, "Down", "Accept", "wait 30");
+			game.Commands("Down", "Accept", "wait 30");
 			Assert.Contains("English", game.Screen());
-			Run(game, "Right");
+			game.Commands("Right");
 			Assert.Contains("日本語", game.Screen());
-			Run(game, "Accept", "Accept", "wait 60");
+			game.Commands("Accept", "Accept", "wait 60");
 			Assert.Equal("> ニューゲーム\nオプション\n終了\nv 2.0.1", game.Screen());
-			Run(game, "Accept", "wait 160");
+			game.Commands("Accept", "wait 160");
 			Assert.Equal("こんにちは\n次へ", game.Screen());
 		}
 
@@ -103,14 +98,14 @@ namespace Game.Tests
 			if (Sandbox.Run(this)) return;
 			Opening("EndScene_ToInGame", s => s.Add<CutSceneTrigger>("Scene").scenarioName = "Opening");
 			var game = Menu();
-			Run(game, "Accept", "wait 160", "Accept", "wait 20", "Menu", "MenuRight", "MenuRight", "MenuRight", "Down", "Down", "Down");
+			game.Commands("Accept", "wait 160", "Accept", "wait 20", "Menu", "MenuRight", "MenuRight", "MenuRight", "Down", "Down", "Down");
 			Assert.Contains("System\n", game.Screen());
-			Run(game, "Right");
+			game.Commands("Right");
 			Assert.Contains("システム\n", game.Screen());
 			Assert.Contains("日本語", game.Screen());
-			Run(game, "Menu", "Accept", "wait 10");
+			game.Commands("Menu", "Accept", "wait 10");
 			TestStage.Touch(UnityEngine.Object.FindObjectOfType<CutSceneTrigger>());
-			Run(game, "wait 1", "Accept", "wait 30");
+			game.Commands("wait 1", "Accept", "wait 30");
 			Assert.Equal("こんにちは\n次へ", game.Screen());
 		}
 
@@ -121,9 +116,9 @@ namespace Game.Tests
 			Opening("EndScene_LoadStage", null, "Stage_Penthouse");
 			TestStage.Register("Stage_Penthouse", s => CoreScene.Wire(s.Add<BoxCollider>("Save").gameObject.AddComponent<SavePointTrigger>()));
 			var game = Menu();
-			Run(game, "Accept", "wait 160", "Accept", "wait 120");
+			game.Commands("Accept", "wait 160", "Accept", "wait 120");
 			TestStage.Touch(UnityEngine.Object.FindObjectOfType<SavePointTrigger>());
-			Run(game, "wait 1", "Accept", "wait 10", "Accept", "wait 20", "Accept", "Accept", "wait 40");
+			game.Commands("wait 1", "Accept", "wait 10", "Accept", "wait 20", "Accept", "Accept", "wait 40");
 			Assert.Matches(@"> \d{4}/\d\d/\d\d \d\d:\d\d:\d\d  Penthouse\n", game.Screen());
 		}
 
@@ -133,17 +128,17 @@ namespace Game.Tests
 			if (Sandbox.Run(this)) return;
 			Opening("EndScene_GoToHighResToTitle");
 			var game = Menu();
-			Run(game, "Accept", "wait 160", "Accept", "wait 100");
+			game.Commands("Accept", "wait 160", "Accept", "wait 100");
 			Assert.True(Main.Instance.highResEffects.activeSelf);
 			Assert.Equal("", game.Screen());
-			Run(game, "Attack", "wait 100");
+			game.Commands("Attack", "wait 100");
 			Assert.Equal("Press any key", game.Screen());
-			Run(game, "Attack", "wait 40");
+			game.Commands("Attack", "wait 40");
 			Assert.Equal("", game.Screen());
 			Assert.True(Main.Instance.highResEffects.activeSelf);
 			Main.Instance.tvOverrayEffects.EndAnimation(Animator.StringToHash("GameHard.GameHardOn"));
 			Assert.False(Main.Instance.highResEffects.activeSelf);
-			Run(game, "wait 10", "Accept", "wait 100");
+			game.Commands("wait 10", "Accept", "wait 100");
 			Assert.Equal("v 2.0.1\nPress any button", game.Screen());
 		}
 	}
