@@ -95,9 +95,9 @@ namespace Game.Tests
 			Assert.Equal(0, trap.CurrentStatusIndexNo());
 		}
 
-		static GasAttacker Gas(TestStage s, int power = 10)
+		static GasAttacker Gas(Transform room, int power = 10)
 		{
-			var go = CoreScene.Child(s.Room.transform, "Gas");
+			var go = CoreScene.Child(room, "Gas");
 			var gas = go.AddComponent<GasAttacker>();
 			gas.attackPower = power;
 			gas.thisCollider = go.GetComponent<Collider>();
@@ -115,7 +115,7 @@ namespace Game.Tests
 			CutSceneTrigger valve = null;
 			var game = TestStage.Play("Stage_G", s =>
 			{
-				gas = Gas(s);
+				gas = Gas(s.Room.transform);
 				valve = s.Add<CutSceneTrigger>("Valve");
 				valve.scenarioName = "GasOff";
 				valve.isStartWithoutDialogue = valve.isOneTimeAction = true;
@@ -148,7 +148,7 @@ namespace Game.Tests
 			TestStage.Register("Stage_Opening", s => s.Stage.stageAutoStartCutScene = "Opening");
 			TestStage.Register("Stage_D", s =>
 			{
-				gas = Gas(s, 100);
+				gas = Gas(s.Room.transform, 100);
 				save = s.Add<SavePointTrigger>("Save");
 				save.restartPoint = s.Point("SavePoint", new Vector3(4, 0, 4)).transform;
 			});
@@ -175,16 +175,18 @@ namespace Game.Tests
 		{
 			if (Sandbox.Run(this)) return;
 			GasAttacker gas = null;
-			System.Action<TestStage> build = s => { gas = Gas(s, 100); s.Point("StartPoint_Retry", new Vector3(2, 0, 3)); };
-			TestStage.Register("Stage_1_Rooftop", build);
-			var game = TestStage.Play("Stage_1_Rooftop", build);
+			var game = TestStage.Play("Stage_Gas", s => gas = Gas(s.Room.transform, 100));
+			// The retry opens the host's placeholder stage, here with gas in its room.
+			Engine.RegisterScene("Stage_1_Rooftop", () => gas = Gas(CoreScene.BuildPlaceholderStage("Stage_1_Rooftop").GetComponentInChildren<RoomParent>().transform, 100));
 			Engine.TriggerEnter(gas.thisCollider, HeroHitArea);
 			game.Frames(100);
 			Assert.True(DeadScreen(game));
 			game.Command("Accept");
 			game.Frames(200);
 			Assert.Equal(100, Life);
-			Assert.Equal(new Vector3(2, 0, 3), TestStage.Hero.playerEntity.transform.position);
+			Assert.Equal("Stage_1_Rooftop", StageParent.CurrentInstance.name);
+			Assert.Equal(StageParent.CurrentInstance.GetStageStartPoint("StartPoint_Retry").transform.position, TestStage.Hero.playerEntity.transform.position);
+			Assert.True(UIBase<UI_InGame>.Instance.GetComponent<UIPanel>().enabled);
 			game.Frames(60);
 			Assert.False(DeadScreen(game));
 			Engine.TriggerEnter(gas.thisCollider, HeroHitArea);

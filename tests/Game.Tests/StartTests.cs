@@ -78,6 +78,20 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void DemoShowsItsLabelAndStartsPlayOnItsStage()
+		{
+			if (Sandbox.Run(this)) return;
+			var game = new GameHost();
+			Main.Instance.isDemoMode = true; // the inspector flag, which -demo also sets
+			game.Commands("wait 10", "Accept", "wait 40", "Accept", "wait 40", "Accept", "wait 150");
+			Assert.Equal("DEMO\nv 2.0.1\nPress any button", game.Screen());
+			game.Commands("Accept", "wait 200");
+			Assert.Equal("Stage_Office1_48F_Demo", StageObject.StageParent.CurrentInstance.name);
+			Assert.True(UIBase<UI_InGame>.Instance.GetComponent<UIPanel>().enabled);
+			Assert.False(UIBase<UI_Loading>.Instance.GetComponent<UIPanel>().enabled);
+		}
+
+		[Fact]
 		public void StageOpenedAloneStartsPlayAtDebugPoint()
 		{
 			if (Sandbox.Run(this)) return;

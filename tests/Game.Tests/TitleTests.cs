@@ -38,9 +38,9 @@ namespace Game.Tests
 			if (Sandbox.Run(this)) return;
 			var game = new GameHost();
 			game.Commands("wait 10", "Accept", "wait 40");
-			Assert.Equal("日本語\n> English", game.Screen());
+			Assert.Equal("Choose a language\n日本語\n> English", game.Screen());
 			game.Commands("Accept", "wait 40");
-			Assert.Equal("CRT Hard\n> CRT Soft\nCRT Off", game.Screen());
+			Assert.Equal("Choose a CRT effect\nCRT Hard\n> CRT Soft\nCRT Off", game.Screen());
 			game.Commands("Down", "Accept", "wait 100");
 			Assert.Equal("v 2.0.1\nPress any button", game.Screen());
 			Sandbox.Restart(this, nameof(SecondStart));
@@ -83,10 +83,12 @@ namespace Game.Tests
 			Opening("EndScene_ToInGame");
 			var game = Menu();
 			game.Commands("Down", "Accept", "wait 30");
-			Assert.Contains("English", game.Screen());
+			Assert.Contains("> Language\n>\nEnglish\nCRT Effect\nSoft\nScreen Mode\nFull Screen\nPad Axis\nHas D-Pad\nButton Icons\nDefault\n", game.Screen());
 			game.Commands("Right");
 			Assert.Contains("日本語", game.Screen());
-			game.Commands("Accept", "Accept", "wait 60");
+			game.Commands("Accept");
+			Assert.Contains("Save these settings? Accept: Yes / Cancel: No", game.Screen());
+			game.Commands("Accept", "wait 60");
 			Assert.Equal("> ニューゲーム\nオプション\n終了\nv 2.0.1", game.Screen());
 			game.Commands("Accept", "wait 160");
 			Assert.Equal("こんにちは\n次へ", game.Screen());
