@@ -1,8 +1,9 @@
 /*
  * One room of a stage, a child of the StageParent. Initialize (from StageParent.Start) gathers the
  * room's enemies, traps, pausable objects, container-puzzle objects and clear trigger, initializes
- * the enemies and traps, and then turns the room off until it becomes the current one. SetEnabled
- * turns it on and makes it the stage's current room, which turns the previous room off. Pause and
+ * the traps, and then turns the room off until it becomes the current one. SetEnabled turns it on,
+ * initializes its enemies the first time (Main and the restored statuses are there by then) and
+ * makes it the stage's current room, which turns the previous room off. Pause and
  * resume are passed on to the room's pausable objects. The BoxCollider on the room object gives
  * the area its enemies roam in.
  */
@@ -20,6 +21,7 @@ namespace StageObject
         private List<IPausable> pausableList = new List<IPausable>();
         private List<MovableStageObject> movableStageObjectList = new List<MovableStageObject>();
         private ContainerPuzzleClearTrigger clearTrigger;
+        private bool isEnemyInitialized;
 
         /// <summary>
         /// Read from the collider each time, because enemies read it in their Awake, which may run
@@ -37,7 +39,6 @@ namespace StageObject
             pausableList = GetComponentsInChildren<IPausable>(true).ToList();
             movableStageObjectList = GetComponentsInChildren<MovableStageObject>().ToList();
             clearTrigger = GetComponentInChildren<ContainerPuzzleClearTrigger>();
-            enemyBaseList.ForEach(enemy => enemy.Initialize());
             traptypeEnemyList.ForEach(trap => trap.Initialize());
             // No room is current yet; the one holding the hero's start point is turned on later.
             SetDisabled();
@@ -46,6 +47,11 @@ namespace StageObject
         public void SetEnabled()
         {
             gameObject.SetActive(true);
+            if (!isEnemyInitialized)
+            {
+                isEnemyInitialized = true;
+                enemyBaseList.ForEach(enemy => enemy.Initialize());
+            }
             StageParent.CurrentInstance.SetCurrentRoomParent(this);
         }
 

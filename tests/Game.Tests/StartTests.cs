@@ -95,9 +95,12 @@ namespace Game.Tests
 		public void StageOpenedAloneStartsPlayAtDebugPoint()
 		{
 			if (Sandbox.Run(this)) return;
+			StageObject.EnemyBase enemy = null;
+			TestStage.Register("Stage_Test", s => { s.Point("StartPoint_Debug", new UnityEngine.Vector3(2, 0, 3)); enemy = s.Enemy("Enemy", new UnityEngine.Vector3(8, 0, 8)); });
 			var game = new GameHost("Stage_Test");
 			game.Frames(120);
 			Assert.Equal(Main.GlobalState.MainGame, Main.Instance.currentState);
+			Assert.False(enemy.IsDeadOrDisable);
 			var point = StageObject.StageParent.CurrentInstance.GetStageStartPoint("StartPoint_Debug");
 			Assert.Equal(point.transform.position, Main.Instance.Player.playerEntity.transform.position);
 			Assert.True(UIBase<UI_InGame>.Instance.GetComponent<UIPanel>().enabled);
