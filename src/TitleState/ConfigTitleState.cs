@@ -31,8 +31,8 @@ namespace TitleState
 
             gameController = SingletonMonoBehaviour<GameController>.Instance;
 
-            // Buttons stay disabled until the 1-second fade finishes. OnButtonOK and OnExit return
-            // early while they are disabled.
+            // Buttons stay disabled until the 1-second fade finishes. OnButtonOK, Cancel and OnExit
+            // return early while they are disabled.
             ui_Config.IsButtonEnabled = false;
 
             ui_Config.ShowWithFade(1f , () => {
@@ -188,6 +188,11 @@ namespace TitleState
 
         void Cancel()
         {
+            if (!ui_Config.IsButtonEnabled)
+            {
+                return;
+            }
+
             gameController.ClearAllButtonAction();
             ui_Config.ClearSettingElements();
 

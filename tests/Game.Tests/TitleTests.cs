@@ -82,7 +82,7 @@ namespace Game.Tests
 			if (Sandbox.Run(this)) return;
 			Opening("EndScene_ToInGame");
 			var game = Menu();
-			game.Commands("Down", "Accept", "wait 30");
+			game.Commands("Down", "Accept", "Cancel", "wait 30"); // a Cancel during the fade-in is ignored
 			Assert.Contains("> Language\n>\nEnglish\nCRT Effect\nSoft\nScreen Mode\nFull Screen\nPad Axis\nHas D-Pad\nButton Icons\nDefault\n", game.Screen());
 			game.Commands("Right");
 			Assert.Contains("日本語", game.Screen());
