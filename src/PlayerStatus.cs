@@ -52,9 +52,10 @@ public class PlayerStatus : SingletonMonoBehaviour<PlayerStatus>
         get { return info.equipmentWeaponInfo.name; }
         set
         {
-            // If the weapon is not owned, List.Find yields null and the equipped slot becomes
-            // null.
+            // Callers pass an owned weapon (List.Find yields null for any other); the ammo bar
+            // then shows its magazine.
             info.equipmentWeaponInfo = info.inventoryWeaponInfoList.Find(wi => wi.name == value);
+            UIBase<UI_InGame>.Instance.SetBulletNum(info.equipmentWeaponInfo.magazineBulletNum);
         }
     }
 
@@ -304,7 +305,7 @@ public class PlayerStatus : SingletonMonoBehaviour<PlayerStatus>
             Debug.Log("this item aready got");
         }
 
-        info.equipmentWeaponInfo = info.inventoryWeaponInfoList.Find(wi => wi.name == weaponName);
+        EquipmentWeaponName = weaponName;
     }
 
     void AchevementCheck(MultiLang.ItemName weaponName)

@@ -179,11 +179,13 @@ namespace Game.Tests
 		public void MenuWeaponsPageEquipsTheChosenWeapon()
 		{
 			if (Sandbox.Run(this)) return;
-			var game = Play(s => { Status.AddInventoryWeapon(Item.PISTOL); Status.AddInventoryWeapon(Item.PIPEWRENCH); });
+			var game = Play(s => { Status.AddInventoryWeapon(Item.PISTOL); Status.EquipmentWeaponMagazineBulletNum = 3; Status.AddInventoryWeapon(Item.PIPEWRENCH); });
+			Assert.DoesNotContain("|||", game.Screen()); // the picked-up wrench's empty bar
 			game.Commands("Menu", "MenuRight");
 			Assert.Contains("Pistol", game.Screen());
 			game.Commands("Accept", "Menu");
 			Assert.Equal(Item.PISTOL, Status.EquipmentWeaponName);
+			Assert.Contains("|||", game.Screen().Split('\n'));
 			Assert.True(Weapon(Item.PISTOL).gameObject.activeSelf);
 			Assert.False(Weapon(Item.PIPEWRENCH).gameObject.activeSelf);
 		}
