@@ -1,7 +1,7 @@
 /*
  * Runs the pause menu's system settings tab as a singleton panel. Show and Close set its header
- * and panel alpha like the other tabs, and Show reads the current language, CRT effect mode and
- * master volume from their services into the value labels. The screen mode, pad axis and button
+ * and panel alpha like the other tabs, and Show reads the current language, CRT effect mode, master
+ * volume, screen mode, pad axis and button icon type from their services into the value labels. The screen mode, pad axis and button
  * icon rows start hidden and appear only when an Active*Element call supplies their value. Each
  * Select* call clears every arrow marker through UnSelectAllLabel before lighting the chosen row,
  * so only one row carries arrows at a time.
@@ -78,6 +78,9 @@ public class UI_Menu_System : SingletonMonoBehaviour<UI_Menu_System> {
         this.SetGameLanguage(SingletonMonoBehaviour<MultiLanguageManager>.Instance.GetGameLanguageName());
         this.SetCRTEffect(SingletonMonoBehaviour<ScreenEffect>.Instance.GetCRTEffectModeName());
         this.SetVolumeParam(RENTELIO.SoundManager.Instance.GetCurrentMasterVolumeInt());
+        this.SetScreenMode(SingletonMonoBehaviour<Main>.Instance.GetScreenModeName());
+        this.SetPadAxis(SingletonMonoBehaviour<GameController>.Instance.GetCurrentPadAxisName());
+        this.SetButtonIconName(SingletonMonoBehaviour<GameController>.Instance.GetCurrentPadIconTypeName());
     }
 
     public void SetScreenMode(string screenModeName)

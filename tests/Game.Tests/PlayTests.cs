@@ -214,11 +214,17 @@ namespace Game.Tests
 			game.Commands("Accept", "wait 3");
 			Assert.True(SaveDataFileIO.Instance.IsSystemSaveDataExist());
 			Assert.True(UIBase<UI_InGame>.Instance.GetComponent<UIPanel>().enabled);
-			game.Commands("Menu", "MenuLeft", "Right", "MenuRight");
+			game.Commands("Menu", "MenuLeft", "Right", "Down", "Down", "Down", "Down", "Right", "Down", "Right", "MenuRight");
 			Assert.Contains("Do you want to save?", game.Screen());
 			game.Commands("Cancel", "wait 3");
 			Assert.Equal(changed, Settings());
-			game.Commands("MenuLeft", "Up", "Accept");
+			game.Command("MenuLeft");
+			foreach (int i in new[] { 0, 2, 3 })
+			{
+				Assert.Contains(changed[i], game.Screen());
+				Assert.DoesNotContain(before[i], game.Screen());
+			}
+			game.Commands("Up", "Accept");
 			Assert.Contains("Back to Title", game.Screen());
 			game.Commands("Accept", "wait 3");
 			Assert.Equal(Main.GlobalState.Title, Main.Instance.currentState);
