@@ -3,8 +3,8 @@
  * saved progress. Awake gathers them from the children and holds every fixed camera off. Start
  * initializes the rooms and then either tells the load state that the stage is ready or, when no
  * Main exists, loads the Core scene additively as a debug run. The game state controller calls
- * Initialize to record the stage name and restore object states, then StartStage to start music
- * and turn the cameras on. Pause, enemy queries and movable-object lookups all go to whichever
+ * Initialize to record the stage name and restore object states, then StartStage to start music,
+ * apply the stored white-noise flag and turn the cameras on. Pause, enemy queries and movable-object lookups all go to whichever
  * room is current.
  */
 using System.Collections.Generic;
@@ -98,6 +98,7 @@ namespace StageObject
             {
                 statusChangableSoundEffect.Play();
             }
+            SingletonMonoBehaviour<ScreenEffect>.Instance.IsWhiteNoiseEffectEnabled = GameProgressManager.Instance.GetWhiteNoiseEffectEnabled();
             EnableAllFixedCamera();
         }
 

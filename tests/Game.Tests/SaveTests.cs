@@ -1,5 +1,5 @@
 // Jobs that read or write the save files: the title options, a broken system file at boot, saving
-// at a save point, Continue and Load from the title.
+// at a save point, Continue and Load from the title, the white-noise flag that a save holds.
 using System.IO;
 using Host;
 using StageObject;
@@ -135,6 +135,37 @@ namespace Game.Tests
 			Assert.Contains("> Continue", game.Screen());
 			game.Commands("Accept", "wait 150");
 			AssertPlaying("Stage_Office1_49F", 4);
+		}
+
+		/// <summary>True once the white noise's static shows within the given frames.</summary>
+		static bool Noise(GameHost game, int frames = 40)
+		{
+			for (int i = 0; i < frames; i++, game.Frames(1))
+				if (ScreenEffect.Instance.crtEffect.RGBNoise > 0) return true;
+			return false;
+		}
+
+		[Fact]
+		public void WhiteNoiseRowShowsInPlayAndComesBackWithItsSave()
+		{
+			if (Sandbox.Run(this)) return;
+			Register("Stage_Office1_48F", 2);
+			var game = new GameHost("Stage_Office1_48F");
+			game.Frames(60);
+			TestStage.Sheet("Noise", "WhiteNoiseEffectEnable", "EndScene_ToInGame");
+			MainGameState.MainGameStateController.ChangeStateToCutScene("Noise");
+			Assert.True(Noise(game));
+			TestStage.Touch(savePoint);
+			game.Commands("wait 1", "Accept", "wait 10", "Accept", "wait 20", "Accept", "wait 5", "Accept", "wait 30");
+			Sandbox.Restart(this, nameof(ContinueWithNoise));
+		}
+
+		public void ContinueWithNoise()
+		{
+			var game = TitleMenu();
+			Assert.False(Noise(game));
+			game.Commands("Accept");
+			Assert.True(Noise(game, 200));
 		}
 
 		[Fact]
