@@ -1,7 +1,8 @@
 /*
  * Runs the pause menu's system settings tab as a singleton panel. Show and Close set its header
  * and panel alpha like the other tabs, and Show reads the current language, CRT effect mode, master
- * volume, screen mode, pad axis and button icon type from their services into the value labels. The screen mode, pad axis and button
+ * volume, screen mode, pad axis and button icon type from their services into the value labels.
+ * The screen mode, pad axis and button
  * icon rows start hidden and appear only when an Active*Element call supplies their value. Each
  * Select* call clears every arrow marker through UnSelectAllLabel before lighting the chosen row,
  * so only one row carries arrows at a time.

@@ -4,8 +4,8 @@
  * initializes the rooms and then either tells the load state that the stage is ready or, when no
  * Main exists, loads the Core scene additively as a debug run. The game state controller calls
  * Initialize to record the stage name and restore object states, then StartStage to start music,
- * apply the stored white-noise flag and turn the cameras on. Pause, enemy queries and movable-object lookups all go to whichever
- * room is current.
+ * apply the stored white-noise flag and turn the cameras on. Pause, enemy queries and
+ * movable-object lookups all go to whichever room is current.
  */
 using System.Collections.Generic;
 using System.Linq;
