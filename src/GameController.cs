@@ -421,6 +421,8 @@ public class GameController : SingletonMonoBehaviour<GameController>
 				// so the analog or digital layout choice changes which binding is found.
 				var s = System.Enum.GetName(typeof(ButtonActionName), ui.buttonKind);
 				var m = rewiredInput.controllers.maps.GetFirstButtonMapWithAction(controllerType, s , true);
+				// An action with no enabled binding on this device type keeps its icon as it is.
+				if (m == null) continue;
 
 				var buttonName =  m.elementIdentifierName;
 				// Strips the "Button " prefix, e.g. "Button 3" becomes "3"; shoulder elements are

@@ -144,11 +144,9 @@ public class PlayerStatus : SingletonMonoBehaviour<PlayerStatus>
 
     public int GetExpentableItemNum(MultiLang.ItemName itemName)
     {
-        // Asking for an item not carried adds a zero-count entry; for example, querying
-        // BULLET_SHOTGUN with none carried adds an entry with count 0 and raises ItemKindNum by
-        // one.
-        var itemInfo = GetExpentableItemInfoFromList(itemName);
-        return itemInfo.num;
+        // Asking for an item not carried gives 0 and leaves the list as it is.
+        var itemInfo = info.inventoryItemInfoList.Find(item => item.name == itemName);
+        return itemInfo == null ? 0 : itemInfo.num;
     }
 
     ItemInfo GetExpentableItemInfoFromList(MultiLang.ItemName itemName)

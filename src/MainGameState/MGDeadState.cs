@@ -66,7 +66,7 @@ namespace MainGameState
                     Retry();
                 }
 
-                if (GameController.Instance.GetButtonDown(GameController.ButtonActionName.Cancel))
+                else if (GameController.Instance.GetButtonDown(GameController.ButtonActionName.Cancel))
                 {
                     ui_Dead.IsButtonEnabled = false;
                     BackToTitle();

@@ -241,6 +241,8 @@ namespace MainGameState
         {
             isYNDialogueShowed = true;
             ui_Menu.ShowMessage(menuMessage);
+            // Either button only closes the message.
+            callbackY = callbackN = HideYNDialogue;
         }
 
         /// <summary>

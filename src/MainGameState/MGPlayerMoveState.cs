@@ -185,18 +185,21 @@ namespace MainGameState
         public void StartCutSceneState(string scenarioName, System.Action callback = null)
         {
             ui_InGame.DisableMessage();
+            currentAcceptButtonAction = null;
             MainGameStateController.ChangeStateToCutScene(scenarioName, callback);
         }
 
         public void StartPuzzleState(MGPuzzleState.PuzzleType puzzleType, int number, MultiLang.OneLineScenario message, System.Action callback)
         {
             ui_InGame.DisableMessage();
+            currentAcceptButtonAction = null;
             MainGameStateController.ChangeStateToPuzzle(puzzleType, number, message, callback);
         }
 
         public void StartPuzzleState(MGPuzzleState.PuzzleType puzzleType, string puzzleCamera, List<MovableStageObject> movableStageObjects, ContainerPuzzleClearTrigger clearTrigger, MultiLang.OneLineScenario message, System.Action callback)
         {
             ui_InGame.DisableMessage();
+            currentAcceptButtonAction = null;
             MainGameStateController.ChangeStateToPuzzle(puzzleType, puzzleCamera, movableStageObjects, clearTrigger, message, callback);
         }
 
@@ -208,6 +211,7 @@ namespace MainGameState
         public void StartStageLoad(string stageName, string startPointName)
         {
             ui_InGame.DisableMessage();
+            currentAcceptButtonAction = null;
             player.Disabled();
             currentPMState.StateOut();
             RENTELIO.SoundManager.Instance.StopBGMWithFade(1f);

@@ -167,6 +167,10 @@ namespace MainGameState
         void OnSaveCompleted(bool isSucceed)
         {
             Debug.Log("Save compleated " + isSucceed);
+            if (!isSucceed)
+            {
+                SingletonMonoBehaviour<ScreenEffect>.Instance.ShowWarningPopUp(SingletonMonoBehaviour<MultiLanguageManager>.Instance.GetText(MenuMessage.DISC_ERROR));
+            }
 
             ui_Save.FadeOutCheckSaveDataMessage(OnCheckSaveData);
         }

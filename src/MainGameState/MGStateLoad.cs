@@ -50,8 +50,10 @@ namespace MainGameState
             loadingTimer += Time.deltaTime;
             // Both conditions must hold. With loadingTime 3, a load finishing at 1 second waits
             // until 3 seconds, and one finishing at 5 seconds leaves at 5.
+            // The flag is cleared first, so the stage is initialized once even when no state follows.
             if (loadingTimer >= loadingTime && isLoadingComplete)
             {
+                isLoadingComplete = false;
                 MainGameStateController.InitializeAfterStageLoad();
             }
         }

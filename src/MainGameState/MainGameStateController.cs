@@ -105,7 +105,8 @@ namespace MainGameState
                     Debug.LogError("not found start point " + nextStageStartPointName );
                 }
 
-                string cutSceneName = startPoint.cutSceneName;
+                // An unknown point has no cutscene and goes on to player movement, like an empty name.
+                string cutSceneName = startPoint != null ? startPoint.cutSceneName : null;
 
                 // A start-point cutscene plays only once. When GameProgressManager reports it as
                 // played, later arrivals at the same point go straight to player movement.

@@ -215,7 +215,7 @@ namespace StageObject
 			}
 
 			roamingArea = roomParent.GetRoamingArea;
-			searchSightLayerMask = LayerMask.NameToLayer ("Ignore Raycast");
+			searchSightLayerMask = 1 << LayerMask.NameToLayer ("Ignore Raycast");
 
 			// Hands this instance to the child animator event receiver so that animation events
 			// can reach it.
@@ -296,6 +296,7 @@ namespace StageObject
 		private void OnRoaming ()
 		{
 			state = State.Roaming;
+			navMeshAgent.speed = defaultMoveSpeed;
 			if (animator.isInitialized) {
 				animator.SetTrigger ("Walk");
 			}

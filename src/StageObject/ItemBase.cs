@@ -99,12 +99,12 @@ namespace StageObject
         }
 
         /// <summary>
-        /// When disabling, the collider is switched off first, while isEnabled is still true; then
-        /// the renderers are hidden and the flag is cleared.
+        /// Collider and renderers follow value whatever the flag was, so a taken item that is
+        /// restored can be picked up again; then the flag is set.
         /// </summary>
         protected void IsEnable(bool value)
         {
-            IsColliderEnable(value);
+            thisCollider.enabled = value;
 
             renderers.ForEach(renderer => renderer.enabled = value);
 

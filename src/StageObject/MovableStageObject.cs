@@ -1,7 +1,7 @@
 /*
  * Marks a physics object as pushable in the container puzzle. Awake records its world start
  * position and hides its selection marker. Pushes are rigidbody impulses, each with a sound.
- * SetOrginalPosition snaps the object back, and OnSelect shows or hides the marker. The pause
+ * SetOrginalPosition snaps the object back and stops it, and OnSelect shows or hides the marker. The pause
  * hooks do nothing.
  */
 using UnityEngine;
@@ -69,6 +69,9 @@ namespace StageObject
         public void SetOrginalPosition()
         {
             transform.position = localdefaultPosition;
+            // A push still under way is stopped too, so the object stays where it was put.
+            thisRigidbody.velocity = Vector3.zero;
+            thisRigidbody.angularVelocity = Vector3.zero;
         }
 
         public void OnSelect(bool value)

@@ -16,8 +16,14 @@ namespace StageObject {
 		
 		#region IPausable implementation
 		public bool IsPaused { get; private set; }
+		/// <summary>
+		/// Whether the system was playing when first paused (a second pause keeps it, a stop clears
+		/// it); only then does resuming play it again.
+		/// </summary>
+		private bool wasPlaying;
 		public void OnPause ()
 		{
+			wasPlaying = IsPaused ? wasPlaying : thisParticleSystem.isPlaying;
 			IsPaused = true;
 			thisParticleSystem.Pause();
 		}
@@ -25,7 +31,9 @@ namespace StageObject {
 		public void OnResume ()
 		{
 			IsPaused = false;
-			thisParticleSystem.Play();
+			if (wasPlaying) {
+				thisParticleSystem.Play();
+			}
 		}
 		
 		public void ForcePlay() {
@@ -35,6 +43,7 @@ namespace StageObject {
 		public void StopWithFade() {
 			thisParticleSystem.Play();
 			thisParticleSystem.Stop();
+			wasPlaying = false;
 		}
 		
 		private void OnEnable() {
@@ -51,6 +60,7 @@ namespace StageObject {
 		public void DisableImmediately() {
 			thisParticleSystem.Clear();
 			thisParticleSystem.Stop();
+			wasPlaying = false;
 		}
 		#endregion
 	}

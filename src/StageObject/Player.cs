@@ -72,7 +72,7 @@ namespace StageObject
         }
 
         /// <summary>
-        /// DontDestroyOnLoad keeps the hero alive across scene loads; the eye point and layer value
+        /// DontDestroyOnLoad keeps the hero alive across scene loads; the eye point and layer mask
         /// cached here feed the sight test in GetInSightEnemy.
         /// </summary>
         public void Awake()
@@ -81,7 +81,7 @@ namespace StageObject
             playerStatus = PlayerStatus.Instance;
 
             playerEyeSightStartPoint = playerEntity.lookingArea.transform;
-            searchSightLayerMask = LayerMask.NameToLayer("Default");
+            searchSightLayerMask = 1 << LayerMask.NameToLayer("Default");
 
         }
 
@@ -367,8 +367,8 @@ namespace StageObject
         public void HitAttackFromEnemy(IAttackable attackable)
         {
             // A second hit during the hit reaction is ignored, so the hero cannot be hit again
-            // until EndHitReaction returns them to Walk.
-            if (inputState == InputState.HitEnemysAttack)
+            // until EndHitReaction returns them to Walk; a dead hero takes no more hits.
+            if (inputState == InputState.HitEnemysAttack || inputState == InputState.Dead)
                 return;
 
             Debug.Log("hitFromEnemy");
@@ -447,8 +447,8 @@ namespace StageObject
         public void UpdateGunAim()
         {
             // Releasing Aim lowers the gun and sets Walk, yet the target is still refreshed below
-            // during the same frame.
-            if (!GameController.Instance.GetButton(GameController.ButtonActionName.Aim))
+            // during the same frame; during a shot EndAttack does this instead.
+            if (inputState != InputState.Attack && !GameController.Instance.GetButton(GameController.ButtonActionName.Aim))
             {
                 playerAnimatorEventReciever.GroundGun();
                 OnWalk();

@@ -286,7 +286,7 @@ namespace StageObject {
 
 		public bool IsAvoidMovingState {
 			get {
-				return stateInfo.IsTag ("AvoidMoving");
+				return animator.GetCurrentAnimatorStateInfo (0).IsTag ("AvoidMoving");
 			}
 		}
 

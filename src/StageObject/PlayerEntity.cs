@@ -166,7 +166,8 @@ namespace StageObject
             if (navMeshAgent.isOnNavMesh)
                 navMeshAgent.Resume();
             bloodSplat.playbackSpeed = 1.0f;
-            lookingArea.enabled = true;
+            // Stays off on a dead or disabled player, whose hit area is off too.
+            lookingArea.enabled = hitArea.activeSelf;
         }
 
         public void PlayBloodSplat()
@@ -189,7 +190,8 @@ namespace StageObject
             // stays put when there is no input.
             if(direction.sqrMagnitude > 0.001f)
             {
-                var rotateSpeed = navMeshAgent.angularSpeed * Time.deltaTime;
+                // angularSpeed is in degrees per second; RotateTowards takes radians.
+                var rotateSpeed = navMeshAgent.angularSpeed * Mathf.Deg2Rad * Time.deltaTime;
                 var newForward = Vector3.RotateTowards(transform.forward,direction,rotateSpeed,0.0f);
                 transform.rotation = Quaternion.LookRotation(newForward);
             }

@@ -135,12 +135,14 @@ namespace StageObject
 		public void Initialize()
 		{
 			base.gameObject.SetActive(true);
-			// Restores the default shader, which OnDisappear may have replaced with the
-			// transparent one.
+			// Restores the default shader and colour, which OnDisappear and the death fade may have
+			// replaced, and the obstacle that OnDead turned off.
 			this.bodyRendererList.ForEach(delegate(Renderer renderer)
 			{
 				renderer.material.shader = this.defaultShader;
+				renderer.material.color = this.defaultColor;
 			});
+			this.navMeshObstacle.enabled = true;
 			this.StateStart_Idle();
 		}
 

@@ -22,7 +22,7 @@ namespace UnityEngine
 	public class Rigidbody : Component
 	{
 		public float mass = 1f;
-		public Vector3 velocity;
+		public Vector3 velocity, angularVelocity;
 		public void AddForce(Vector3 force, ForceMode mode = ForceMode.Force) { velocity += mode == ForceMode.Impulse ? force / mass : force * Time.deltaTime / mass; }
 	}
 	public class Collider2D : Behaviour { }

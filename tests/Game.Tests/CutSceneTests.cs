@@ -149,6 +149,9 @@ namespace Game.Tests
 			TestStage.Touch(crane);
 			game.Command("Accept");
 			game.Command("Up");
+			Assert.NotEqual(Vector3.zero, key.GetComponent<Rigidbody>().velocity);
+			game.Command("Accept"); // back to the start, the push stopped
+			Assert.Equal(Vector3.zero, key.GetComponent<Rigidbody>().velocity);
 			Assert.DoesNotContain("Move the crane.", game.Screen());
 			Engine.CollisionEnter(key, goal);
 			game.Frames(1);

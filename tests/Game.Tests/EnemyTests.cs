@@ -93,6 +93,11 @@ namespace Game.Tests
 			game.Frames(200);
 			Assert.False(trap.gameObject.activeSelf);
 			Assert.Equal(0, trap.CurrentStatusIndexNo());
+			var colour = body.GetComponent<Renderer>().material.color;
+			TestStage.Hero.gameObject.SendMessage("SetMeleeAttackAreaActive", 0);
+			trap.Initialize(); // revived: seen again, and blocking
+			Assert.NotEqual(colour, body.GetComponent<Renderer>().material.color);
+			Assert.True(trap.GetComponent<NavMeshObstacle>().enabled);
 		}
 
 		static GasAttacker Gas(Transform room, int power = 10)
@@ -135,6 +140,8 @@ namespace Game.Tests
 			Assert.False(gas.thisCollider.enabled);
 			Assert.Equal(0, gas.CurrentStatusIndexNo());
 			Assert.Equal(80, Life);
+			game.Commands("Menu", "Menu"); // pause and resume leave the stopped gas stopped
+			Assert.False(gas.pausableParticle.thisParticleSystem.isPlaying);
 		}
 
 		static bool DeadScreen(GameHost game) { return game.Screen().Contains("Back to Title"); }

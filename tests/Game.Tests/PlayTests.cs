@@ -129,6 +129,9 @@ namespace Game.Tests
 			shoot();
 			Assert.Equal(2, Status.EquipmentWeaponMagazineBulletNum);
 			Assert.Contains("||", game.Screen().Split('\n'));
+			for (int i = 0; i < 3; i++) { Clip("EndAttack"); shoot(); } // the last finds nothing to reload
+			Assert.Equal(0, Status.EquipmentWeaponMagazineBulletNum);
+			Assert.Equal(1, Status.ItemKindNum); // the pistol bullets; no empty shotgun entry
 		}
 
 		[Fact]

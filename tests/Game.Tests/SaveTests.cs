@@ -110,6 +110,10 @@ namespace Game.Tests
 			Assert.Equal(written, File.GetLastWriteTimeUtc(file));
 			game.Commands("Accept", "wait 30");
 			Assert.NotEqual(written, File.GetLastWriteTimeUtc(file));
+			Assert.DoesNotContain("Disc error.", game.Screen());
+			Directory.CreateDirectory(Path.Combine(Dir, "GameSaveData3.json")); // slot 3 cannot be written
+			game.Commands("Down", "Accept", "wait 5", "Accept", "wait 30");
+			Assert.Contains("Disc error.", game.Screen());
 		}
 
 		/// <summary>Saves into slot 1 on 48F, then, in a new program, into slot 0 on 49F.</summary>

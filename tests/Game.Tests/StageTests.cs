@@ -19,6 +19,10 @@ namespace Game.Tests
 			Assert.False(UIBase<UI_Loading>.Instance.GetComponent<UIPanel>().enabled);
 			Assert.Equal(new UnityEngine.Vector3(3, 0, 4), TestStage.Hero.playerEntity.transform.position);
 			Assert.Equal("Stage_A", GameProgressManager.Instance.GetStageNameFromEnvironmentData());
+			Main.Instance.StartMainGame("Stage_A", "Nowhere"); // an unknown point still reaches play
+			game.Frames(100);
+			Assert.False(UIBase<UI_Loading>.Instance.GetComponent<UIPanel>().enabled);
+			Assert.True(UIBase<UI_InGame>.Instance.GetComponent<UIPanel>().enabled);
 		}
 	}
 }

@@ -37,10 +37,11 @@ namespace Game.Tests
 		public void PickUpEachKindOfFieldItem()
 		{
 			if (Sandbox.Run(this)) return;
-			FieldItem_Expentable pills = null; FieldItem_Key key = null; FieldItem_Quest crank = null; FieldItem_Weapon pistol = null;
+			FieldItem_Expentable pills = null; FieldItem_Key key = null; FieldItem_Quest crank = null; FieldItem_Weapon pistol = null; CutSceneTrigger restore = null;
 			var game = TestStage.Play("Stage_T", s =>
 			{
 				pills = s.Add<FieldItem_Expentable>("Pills"); pills.itemName = ItemName.PILL_BOTTLE; pills.num = 2;
+				restore = s.Add<CutSceneTrigger>("Restore"); restore.scenarioName = "RestorePills"; restore.isStartWithoutDialogue = true;
 				key = s.Add<FieldItem_Key>("Key"); key.keyNumber = 7;
 				crank = s.Add<FieldItem_Quest>("Crank"); crank.itemName = ItemName.CRANK; crank.scenarioName = "TruthMemo_0";
 				pistol = s.Add<FieldItem_Weapon>("Pistol"); pistol.itemName = ItemName.PISTOL;
@@ -61,6 +62,11 @@ namespace Game.Tests
 				Assert.False(item.GetComponent<Collider>().enabled);
 			}
 			Assert.DoesNotContain("Check", game.Screen());
+			TestStage.Sheet("RestorePills", "SetStatusChangableObject_StageName|Stage_T", "SetStatusChangableObjectState|Pills|1", "EndScene_ToInGame");
+			TestStage.Touch(restore);
+			game.Command("wait 5");
+			PickUp(game, pills, "Pill Bottle"); // a restored item can be taken again
+			Assert.Equal(4, Status.GetExpentableItemNum(ItemName.PILL_BOTTLE));
 		}
 
 		[Fact]
