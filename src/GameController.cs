@@ -599,11 +599,13 @@ public Dictionary<ButtonActionName, string> GetJoystickButtonNamesList()
 }
 
 /// <summary>
-/// Searches every controller type for the first enabled element mapped to the action.
+/// Searches every controller type for the first enabled element mapped to the action; "None" when
+/// there is none, as in the button-name list.
 /// </summary>
 public string GetButtonNameFromAction(string actionName)
 {
-	return rewiredInput.controllers.maps.GetFirstElementMapWithAction(actionName, true).elementIdentifierName;
+	var map = rewiredInput.controllers.maps.GetFirstElementMapWithAction(actionName, true);
+	return map == null ? "None" : map.elementIdentifierName;
 }
 
 

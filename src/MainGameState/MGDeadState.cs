@@ -65,7 +65,6 @@ namespace MainGameState
                     ui_Dead.IsButtonEnabled = false;
                     Retry();
                 }
-
                 else if (GameController.Instance.GetButtonDown(GameController.ButtonActionName.Cancel))
                 {
                     ui_Dead.IsButtonEnabled = false;

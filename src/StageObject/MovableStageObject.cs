@@ -1,8 +1,8 @@
 /*
  * Marks a physics object as pushable in the container puzzle. Awake records its world start
  * position and hides its selection marker. Pushes are rigidbody impulses, each with a sound.
- * SetOrginalPosition snaps the object back and stops it, and OnSelect shows or hides the marker. The pause
- * hooks do nothing.
+ * SetOrginalPosition snaps the object back and stops it, and OnSelect shows or hides the marker.
+ * The pause hooks do nothing.
  */
 using UnityEngine;
 
