@@ -130,6 +130,7 @@ public class ScreenEffect : SingletonMonoBehaviour<ScreenEffect>
         set
         {
             isWhiteNoiseEffectEnabled = value;
+            whiteNoiseEffectTimer = 0;
             if (value)
                 EnableWhiteNoise();
             else

@@ -248,6 +248,11 @@ namespace Game.Tests
 			Assert.Equal(0f, fx.crtEffect.RGBNoise);
 			game.Frames(100);
 			Assert.Equal(0f, fx.crtEffect.RGBNoise);
+			// switched off in a quiet phase and on again: the new burst lasts its full second
+			TestStage.Sheet("FX2", "WhiteNoiseEffectEnableInCutScene", "Wait||3", "WhiteNoiseEffectDisableInCutScene", "WhiteNoiseEffectEnableInCutScene", "Wait||1", "EndScene_ToInGame");
+			MainGameState.MainGameStateController.ChangeStateToCutScene("FX2");
+			game.Frames(63);
+			Assert.True(fx.crtEffect.RGBNoise > 0);
 		}
 
 		[Fact]
