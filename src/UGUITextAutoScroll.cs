@@ -19,7 +19,7 @@ public class UGUITextAutoScroll : MonoBehaviour
 
     private const float screenOutPositionY = 720;
     private const float screenInPositionY = -720;
-    public float scrollSpeed = 0.7f;
+    public float scrollSpeed = 72f;
 
     public void ShowScrollText(string text)
     {
@@ -52,8 +52,8 @@ public class UGUITextAutoScroll : MonoBehaviour
                 }
                 else
                 {
-                    // With the default speed of 0.7 per second, crossing the 1440 units from -720
-                    // to 720 takes about 2057 seconds.
+                    // With the default speed of 72 per second, crossing the 1440 units from -720
+                    // to 720 takes 20 seconds.
                     ui.rectTransform.anchoredPosition += new Vector2(0, scrollSpeed * Time.deltaTime);
                 }
             }

@@ -30,7 +30,7 @@ namespace Game.Tests
 			if (Sandbox.Run(this)) return;
 			TestStage.Sheet("CS_Modes", "SetMode|ButtonWait", "SetStyle|LetterBox", "ShowText||1|Letterbox line",
 				"SetStyle|MiddleOverlay", "ShowText||5|Middle line", "SetMode|Auto", "SetStyle|FullScreenText", "ShowText||1|Full line",
-				"SetStyle|HighResEndroll", "ShowText||1|Credits line", "SetStyle|HighResFullScreenText", "ShowText||1|High line",
+				"SetStyle|HighResEndroll", "ShowText||25|Credits line", "SetStyle|HighResFullScreenText", "ShowText||1|High line",
 				"EndScene_ToInGame_WithFade|Far|1");
 			var game = Play(s => { s.Stage.stageAutoStartCutScene = "CS_Modes"; s.Point("Far", new Vector3(5, 0, 0)); });
 			var ui = UI_CutScene.Instance;
@@ -45,8 +45,10 @@ namespace Game.Tests
 			Assert.DoesNotContain("Letterbox line", game.Screen());
 			Until(game, () => ui.isNextButtonEnabled);
 			game.Command("Accept");
-			foreach (var line in new[] { "Full line", "Credits line", "High line" })
+			foreach (var line in new[] { "Full line", "Credits line" })
 				Until(game, () => game.Screen().Contains(line), 40);
+			Until(game, () => !game.Screen().Contains("Credits line"), 400); // scrolled off the top
+			Until(game, () => game.Screen().Contains("High line"), 120);
 			Assert.DoesNotContain("Full line", game.Screen());
 			Assert.DoesNotContain("Credits line", game.Screen());
 			Until(game, () => TestStage.Hero.playerEntity.transform.position.x == 5, 60);
