@@ -5,7 +5,7 @@
  * The screen mode, pad axis and button
  * icon rows start hidden and appear only when an Active*Element call supplies their value. Each
  * Select* call clears every arrow marker through UnSelectAllLabel before lighting the chosen row,
- * so only one row carries arrows at a time.
+ * so only one row is lit and carries arrows at a time.
  */
 using UnityEngine;
 using System.Collections.Generic;
@@ -186,8 +186,15 @@ public class UI_Menu_System : SingletonMonoBehaviour<UI_Menu_System> {
 
     private void UnSelectAllLabel()
     {
-        // Turns off the arrow markers only; label alpha values set by the Select methods are left
-        // unchanged.
+        // Dims every row's label to the unselected alpha and turns off the arrow markers.
+        this.systemLabel_ScreenMode.alpha = 0.5f;
+        this.systemLabel_CRTEffect.alpha = 0.5f;
+        this.systemLabel_Volume.alpha = 0.5f;
+        this.systemLabel_Language.alpha = 0.5f;
+        this.systemLabel_PadAxis.alpha = 0.5f;
+        this.systemLabel_ButtonIcon.alpha = 0.5f;
+        this.label_BackToTitle_Title.alpha = 0.5f;
+
         this.arrow_ScreenMode.ForEach(l => { l.enabled = false; });
         this.arrow_CRTEffect.ForEach(l => { l.enabled = false; });
         this.arrow_Volume.ForEach(l => { l.enabled = false; });

@@ -203,6 +203,8 @@ namespace Game.Tests
 			var game = Play();
 			var before = Settings();
 			game.Commands("Menu", "MenuLeft", "Right", "Down", "Right", "Down", "Down", "Down", "Right", "Down", "Right");
+			var sys = UI_Menu_System.Instance;
+			Assert.Equal(new[] { 0.5f, 0.5f, 1f }, new[] { sys.systemLabel_ScreenMode.alpha, sys.systemLabel_PadAxis.alpha, sys.systemLabel_ButtonIcon.alpha });
 			var changed = Settings();
 			for (int i = 0; i < 4; i++)
 			{
