@@ -1,8 +1,9 @@
 /*
  * Picks cut-scene actors from a list by GameObject name and forwards animation triggers and move
- * start or stop to the pick. Every lookup stores its match as currentActor, so
- * SetCurrentActorAnimation acts on whichever actor was last enabled, started or ended. Awake hides
- * every actor not flagged visible in game and clears the pick.
+ * start or stop to the pick; a name not in the list is logged and changes nothing. Every lookup
+ * stores its match as currentActor, so SetCurrentActorAnimation acts on whichever actor was last
+ * enabled, started or ended. Awake hides every actor not flagged visible in game and clears the
+ * pick.
  */
 using UnityEngine;
 using System.Linq;
@@ -39,6 +40,7 @@ public class CutSceneActorManager :MonoBehaviour
 		catch 
 		{
 				Debug.LogError("not found actor named " + actorName);
+				return;
 		}			
 		
 		currentActor.gameObject.SetActive(true);
@@ -64,6 +66,7 @@ public class CutSceneActorManager :MonoBehaviour
 		catch 
 		{
 				Debug.LogError("not found actor named " + actorName);
+				return;
 		}			
 		
 		currentActor.StartActorAction();
@@ -78,6 +81,7 @@ public class CutSceneActorManager :MonoBehaviour
 		catch 
 		{
 				Debug.LogError("not found actor named " + actorName);
+				return;
 		}			
 		
 		currentActor.EndActorAction();

@@ -28,11 +28,19 @@ namespace Game.Tests
 		public void CutSceneModesWaitForButtonOrTime()
 		{
 			if (Sandbox.Run(this)) return;
-			TestStage.Sheet("CS_Modes", "SetMode|ButtonWait", "SetStyle|LetterBox", "ShowText||1|Letterbox line",
+			TestStage.Sheet("CS_Modes", "SetMode|ButtonWait", "SetStyle|LetterBox", "SetActor|Nobody", "SetActor|Guard", "StartActorAction|Nobody",
+				"ShowText||1|Letterbox line", "StartActorAction|Guard", "EndActorAction|Nobody",
 				"SetStyle|MiddleOverlay", "ShowText||5|Middle line", "SetMode|Auto", "SetStyle|FullScreenText", "ShowText||1|Full line",
 				"SetStyle|HighResEndroll", "ShowText||25|Credits line", "SetStyle|HighResFullScreenText", "ShowText||1|High line",
 				"EndScene_ToInGame_WithFade|Far|1");
-			var game = Play(s => { s.Stage.stageAutoStartCutScene = "CS_Modes"; s.Point("Far", new Vector3(5, 0, 0)); });
+			CutSceneActor guard = null;
+			var game = Play(s =>
+			{
+				s.Stage.stageAutoStartCutScene = "CS_Modes";
+				s.Point("Far", new Vector3(5, 0, 0));
+				s.Stage.cutSceneActorManager = CoreScene.Add<CutSceneActorManager>(s.Stage.transform, "Actors");
+				s.Stage.cutSceneActorManager.actors.Add(guard = CoreScene.Add<CutSceneActor>(s.Stage.transform, "Guard"));
+			});
 			var ui = UI_CutScene.Instance;
 			Until(game, () => game.Screen().Contains("Letterbox line"));
 			Assert.True(ui.letterBox.enabled);
@@ -40,10 +48,13 @@ namespace Game.Tests
 			Until(game, () => ui.isNextButtonEnabled);
 			game.Frames(40);
 			Assert.Equal("Letterbox line\nNext", game.Screen());
+			Assert.True(guard.gameObject.activeSelf); // an actor name not in the list changes nothing
+			Assert.Equal(0f, guard.transform.position.y);
 			game.Command("Accept");
 			Until(game, () => game.Screen().Contains("Middle line"));
 			Assert.DoesNotContain("Letterbox line", game.Screen());
 			Until(game, () => ui.isNextButtonEnabled);
+			Assert.True(guard.transform.position.y > 4);
 			game.Command("Accept");
 			foreach (var line in new[] { "Full line", "Credits line" })
 				Until(game, () => game.Screen().Contains(line), 40);
