@@ -99,7 +99,11 @@ public class MultiLanguageManager : SingletonMonoBehaviour<MultiLanguageManager>
 	public List<string> ReadFromScenarioFile(string scenarioName)
 	{
 		var scenario = currentCutSceneScenarioFile.sheets.Find(sheet => sheet.name == scenarioName);
-		if (scenario == null) Debug.LogError("no Scenario File: " + scenarioName);
+		if (scenario == null)
+		{
+			Debug.LogError("no Scenario File: " + scenarioName);
+			return new List<string>();
+		}
 		// Returns each row's name field, in the sheet's order.
 		return scenario.list.Select(param => param.name).ToList();
 	}

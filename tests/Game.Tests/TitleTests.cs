@@ -90,6 +90,7 @@ namespace Game.Tests
 			Assert.Contains("Save these settings? Accept: Yes / Cancel: No", game.Screen());
 			game.Commands("Accept", "wait 60");
 			Assert.Equal("> ニューゲーム\nオプション\n終了\nv 2.0.1", game.Screen());
+			Assert.Empty(MultiLanguageManager.Instance.ReadFromScenarioFile("No such sheet"));
 			game.Commands("Accept", "wait 160");
 			Assert.Equal("こんにちは\n次へ", game.Screen());
 		}
