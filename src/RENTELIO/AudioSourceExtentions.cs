@@ -26,8 +26,8 @@ namespace RENTELIO
         private bool isPaused = false;
 
         /// <summary>
-        /// Seconds counted by Update toward the clip length; it is zeroed only when the completion
-        /// callback fires.
+        /// Seconds counted by Update toward the clip length; it is zeroed when PlayWithCompCallback
+        /// starts a clip and when the completion callback fires.
         /// </summary>
         private float playTimeCounter = 0;
         private System.Action playCompleteCallback;
@@ -115,6 +115,7 @@ namespace RENTELIO
             audioSource.clip = clip;
             audioSource.Play();
             // Update fires this callback once the counter passes the clip length.
+            playTimeCounter = 0;
             playCompleteCallback = compCallback;
         }
 

@@ -162,6 +162,15 @@ namespace Game.Tests
 			Assert.Single(Playing("Sting"));
 			Assert.Single(Playing("Voice_01"));
 			Assert.Contains("Hello", game.Screen());
+			// a voice cut off by a return to the title: the next voice still waits its full length
+			game.Frames(7);
+			game.Frames(1, new[] { "Pause", "MenuLeft", "MenuRight" });
+			game.Commands("wait 10", "Accept", "wait 100", "Accept", "wait 100");
+			Main.Instance.StartMainGame("Stage_C", "Start");
+			game.Frames(100);
+			TestStage.Touch(trigger);
+			game.Frames(3);
+			Assert.Contains("Hello", game.Screen());
 			game.Frames(20);
 			Assert.Empty(Playing("Voice_01"));
 			Assert.DoesNotContain("Bye", game.Screen());
