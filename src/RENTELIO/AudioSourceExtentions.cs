@@ -19,6 +19,11 @@ namespace RENTELIO
         /// back to null when it finishes.
         /// </summary>
         private IEnumerator currentFadeCoroutine;
+        /// <summary>
+        /// The tracked fade that Pause stopped, kept apart because the pause fade clears
+        /// currentFadeCoroutine when it ends; UnPause puts it back.
+        /// </summary>
+        private IEnumerator pausedFadeCoroutine;
 
         /// <summary>
         /// While set, Play, Stop and StopNoWait return at once, and Update stops counting.
@@ -280,11 +285,11 @@ namespace RENTELIO
 
         public IEnumerator FadeOutTo(float fadeTime, float aimVolume, System.Action callback = null)
         {
-            // Steps at the same rate as FadeInTo, but the last step is not clamped, so the volume
-            // can end slightly under aimVolume.
+            // Steps at the same rate as FadeInTo, and like it stops exactly at aimVolume, so a fade
+            // that UnPause restarts after the pause fade goes on from aimVolume.
             while (AudioSourceVolume > aimVolume)
             {
-                AudioSourceVolume -= Time.deltaTime / fadeTime;
+                AudioSourceVolume = Mathf.Max(AudioSourceVolume - Time.deltaTime / fadeTime, aimVolume);
 
                 yield return null;
             }
@@ -302,6 +307,7 @@ namespace RENTELIO
             isPaused = true;
 
             // The reference is kept after stopping so UnPause can restart the interrupted fade.
+            pausedFadeCoroutine = currentFadeCoroutine;
             if (null != currentFadeCoroutine)
             {
                 StopCoroutine(currentFadeCoroutine);
@@ -320,6 +326,7 @@ namespace RENTELIO
             isPaused = false;
             audioSource.UnPause();
 
+            currentFadeCoroutine = pausedFadeCoroutine;
             if (null != currentFadeCoroutine)
             {
                 // Starting the same iterator again continues the fade from where Pause stopped it.

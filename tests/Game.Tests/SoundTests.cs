@@ -98,6 +98,13 @@ namespace Game.Tests
 			game.Command("Menu");
 			game.Command("wait 2");
 			Assert.Single(Playing("Theme"));
+			// a fade running at the pause goes on after it, from where the pause left it
+			TestStage.Sheet("Back", "EndScene_ToInGame");
+			MainGameState.MainGameStateController.ChangeStateToCutScene("Back");
+			game.Commands("wait 3", "Pause");
+			Assert.Empty(Playing("Theme"));
+			game.Commands("Pause", "wait 3");
+			Assert.InRange(Playing("Theme").Single().RealVolume, 0.01f, 0.2f);
 		}
 
 		[Fact]
