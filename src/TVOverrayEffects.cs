@@ -32,12 +32,14 @@ public  class TVOverrayEffects : MonoBehaviour,IAnimationEventReciever
     public  void EnableRGBNoise()
     {
         image.enabled=(true);
+        animator.enabled=true;
         animator.SetLayerWeight(monitorEffectLayer, 1f);
     }
 
     public void TvOn()
     {
         image.enabled=(true);
+        animator.enabled=true;
         animator.SetLayerWeight(monitorEffectLayer, 1f);
         animator.SetTrigger("TvOn");
     }
