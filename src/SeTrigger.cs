@@ -27,7 +27,7 @@ public class SeTrigger : MonoBehaviour {
 	
 	private void OnDrawGizmosSelected()
 	{
-		BoxCollider thisCollider = GetComponent<BoxCollider> ();
+		Collider thisCollider = GetComponent<Collider> ();
 		Gizmos.color = Color.magenta;
 		Gizmos.DrawWireCube (thisCollider.bounds.center,thisCollider.bounds.size);
 	}
