@@ -143,6 +143,11 @@ public class CutSceneMotor : SingletonMonoBehaviour<CutSceneMotor>
             if (scenarioTake.isButtonWait)
             {
                 StopCoroutine(thisCorutine);
+                // The stop takes effect at the next yield, so a take with no wait yields here.
+                if (scenarioTake.waitTime <= 0)
+                {
+                    yield return null;
+                }
             }
 
             if (scenarioTake.waitTime>0)
