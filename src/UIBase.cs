@@ -226,6 +226,8 @@ public abstract class UIBase<T> : MonoBehaviour
     public virtual void HideWithFade(float fadeSpeed = DEFAULT_FADESPEED, Action callback = null)
     {
         this.callbackDisable = callback;
+        // A fade-in still running would work against this fade, so it is stopped first.
+        StopCoroutine("ShowWithFadeCoroutine");
         StartCoroutine("HideWithFadeCoroutine", fadeSpeed);
     }
 

@@ -15,6 +15,7 @@ namespace UnityEngine
 	{
 		internal MonoBehaviour owner;
 		internal IEnumerator routine;
+		internal string method;
 		internal float resumeAt;
 		internal int resumeFrame;
 		internal bool stopped, running;
