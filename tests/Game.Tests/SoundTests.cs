@@ -98,6 +98,13 @@ namespace Game.Tests
 			game.Command("Menu");
 			game.Command("wait 2");
 			Assert.Single(Playing("Theme"));
+			// a fade running at the pause goes on after it, from where the pause left it
+			TestStage.Sheet("Back", "EndScene_ToInGame");
+			MainGameState.MainGameStateController.ChangeStateToCutScene("Back");
+			game.Commands("wait 3", "Pause");
+			Assert.Empty(Playing("Theme"));
+			game.Commands("Pause", "wait 3");
+			Assert.InRange(Playing("Theme").Single().RealVolume, 0.01f, 0.2f);
 		}
 
 		[Fact]
@@ -161,6 +168,15 @@ namespace Game.Tests
 			Assert.Single(Playing("Thud"));
 			Assert.Single(Playing("Sting"));
 			Assert.Single(Playing("Voice_01"));
+			Assert.Contains("Hello", game.Screen());
+			// a voice cut off by a return to the title: the next voice still waits its full length
+			game.Frames(7);
+			game.Frames(1, new[] { "Pause", "MenuLeft", "MenuRight" });
+			game.Commands("wait 10", "Accept", "wait 100", "Accept", "wait 100");
+			Main.Instance.StartMainGame("Stage_C", "Start");
+			game.Frames(100);
+			TestStage.Touch(trigger);
+			game.Frames(3);
 			Assert.Contains("Hello", game.Screen());
 			game.Frames(20);
 			Assert.Empty(Playing("Voice_01"));
