@@ -1,4 +1,4 @@
-// Jobs of the title and the texts (issues 5 and 9): the first-start setup, the texts of the title
+// Jobs of the title and the texts: the first-start setup, the texts of the title
 // menu, loading screen, cut scene and in-game prompts, the language switch in the title options
 // and the system menu, a stage's display name in the save slots, and the high-resolution title.
 using System;
