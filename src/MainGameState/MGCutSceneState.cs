@@ -211,8 +211,7 @@ namespace MainGameState
                 }
                 else
                 {
-                    float delay = inputEnableDelay;
-                    MainGameStateController.ChangeStateToPlayerMove(string.Empty, delay);
+                    MainGameStateController.ChangeStateToPlayerMove(string.Empty, inputEnableDelay);
                 }
             }
             else
