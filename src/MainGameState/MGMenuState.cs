@@ -105,14 +105,12 @@ namespace MainGameState
             {
                 // Paging wraps around: with four pages, right on index 3 goes to 0 and left on 0
                 // goes to 3.
-                int i = currentPageIndex == pageList.Count - 1 ? 0 : currentPageIndex + 1;
-                ChangePage(i);
+                ChangePage(currentPageIndex == pageList.Count - 1 ? 0 : currentPageIndex + 1);
             }
 
             if (GameController.Instance.GetButtonDown(GameController.ButtonActionName.MenuLeft))
             {
-                int i = currentPageIndex == 0 ? pageList.Count - 1 : currentPageIndex - 1;
-                ChangePage(i);
+                ChangePage(currentPageIndex == 0 ? pageList.Count - 1 : currentPageIndex - 1);
             }
 
             // Number keys jump straight to pages 0 to 3; ChangePage ignores a jump to the page
