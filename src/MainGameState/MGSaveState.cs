@@ -54,9 +54,9 @@ namespace MainGameState
             state = State.CheckSaveData;
             ui_Save.FadeInCheckSaveDataMessage();
             saveDataFileIO.GetSaveDataFileListFromDirectory(
-                delegate(Dictionary<int, string> dict) 
+                delegate(Dictionary<int, string> saveDataList) 
                 {
-                    currentSaveDataList = dict;
+                    currentSaveDataList = saveDataList;
                     OnShowList();
                 }
             );
