@@ -13,11 +13,11 @@ namespace MainGameState
         UI_DemoEnding ui_DemoEnding;
         RENTELIO.SoundManager sm;
         /// <summary>
-        /// Countdown in seconds; gate makes the fade-out start only once, because updates keep
-        /// running during the five-second fade.
+        /// Countdown in seconds; isFadeOutStarted makes the fade-out start only once, because
+        /// updates keep running during the five-second fade.
         /// </summary>
         float timer = 10f;
-        bool gate;
+        bool isFadeOutStarted;
 
         MGDemoEndState()
         {
@@ -32,7 +32,7 @@ namespace MainGameState
         public override void StateIn()
         {
             timer = 10f;
-            gate = false;
+            isFadeOutStarted = false;
             ui_DemoEnding.EnableWithFade();
             sm.StopAllSE();
             sm.StopBGMWithFade(2f);
@@ -58,9 +58,9 @@ namespace MainGameState
         public override void StateUpdate()
         {
             timer -= Time.deltaTime;
-            if (timer < 0f && !gate)
+            if (timer < 0f && !isFadeOutStarted)
             {
-                gate = true;
+                isFadeOutStarted = true;
                 ui_DemoEnding.HideWithFade(5f, MainGameStateController.ChangeStateToTitle);
             }
         }
