@@ -159,12 +159,12 @@ public class MultiLanguageManager : SingletonMonoBehaviour<MultiLanguageManager>
 	public string GetDisplayNameOfStageName(string stageName)
 	{
 		var StageNameCategory = currentLanguageFileList.categoryList.Find(category => category.name == "StageName");
-		var buff=StageNameCategory.paramList.Find(param => param.key == stageName);
-		if(buff==null)Debug.LogError("cant find "+stageName+" data");
+		var stageNameParam=StageNameCategory.paramList.Find(param => param.key == stageName);
+		if(stageNameParam==null)Debug.LogError("cant find "+stageName+" data");
 		// Falls back to the "UnknownPlace" entry when the key is missing or its name is null; only
 		// a missing key is logged.
-		if(buff==null || buff.name==null)return StageNameCategory.paramList.Find(param => param.key == "UnknownPlace").name;
-		return buff.name;
+		if(stageNameParam==null || stageNameParam.name==null)return StageNameCategory.paramList.Find(param => param.key == "UnknownPlace").name;
+		return stageNameParam.name;
 	}
 
 	public string GetText(MenuMessage menuMessage)
