@@ -22,7 +22,7 @@ namespace PMNormal
         /// <summary>
         /// True once the start delay has elapsed; only then are Pause and Menu read.
         /// </summary>
-        bool inputDelay;
+        bool isInputEnabled;
 
         /// <summary>
         /// Set in StateOut; from then on StateUpdate returns at once for this instance.
@@ -38,7 +38,7 @@ namespace PMNormal
             // frame times pass 0.7 s.
             if (inputEnableDelayTime > 0.001f)
             {
-                inputDelay = false;
+                isInputEnabled = false;
                 this.inputEnableDelayTime = inputEnableDelayTime;
             }
             if (stageStartPoint != null)
@@ -79,13 +79,13 @@ namespace PMNormal
         {
             if (forceLock) return;
 
-            if (!inputDelay)
+            if (!isInputEnabled)
             {
                 inputEnableDelayTimer += Time.deltaTime;
                 if (inputEnableDelayTimer > inputEnableDelayTime)
                 {
                     inputEnableDelayTimer = 0f;
-                    inputDelay = true;
+                    isInputEnabled = true;
                 }
             }
             else
