@@ -306,10 +306,10 @@ public class PlayerStatus : SingletonMonoBehaviour<PlayerStatus>
         EquipmentWeaponName = weaponName;
     }
 
-    void AchevementCheck(MultiLang.ItemName weaponName)
+    void AchevementCheck(MultiLang.ItemName itemName)
     {
         // Only these four pickups unlock an achievement; any other name does nothing.
-        switch (weaponName)
+        switch (itemName)
         {
             case MultiLang.ItemName.PIPEWRENCH:
                 GameProgressManager.Instance.SetAchievement("ACH_Get_Pipewrench");
