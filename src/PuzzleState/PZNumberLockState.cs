@@ -56,12 +56,12 @@ namespace PuzzleState
             sm.PlaySE("ClickSound");
         }
 
-        void CheckNumberLock(int num)
+        void CheckNumberLock(int currentNumber)
         {
-            Debug.Log("now " + num);
+            Debug.Log("now " + currentNumber);
             // Exact integer match between the UI's current reading and the number given to the
             // constructor.
-            if (num == correctNumber)
+            if (currentNumber == correctNumber)
             {
                 sm.PlaySE("Padlock_Open");
                 // The stored number is overwritten with 0 before the callback runs.
