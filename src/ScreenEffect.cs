@@ -357,12 +357,12 @@ public class ScreenEffect : SingletonMonoBehaviour<ScreenEffect>
     /// </summary>
     public string ChangeNextCRTEffectMode()
     {
-        return SetCRTEffectMode((CRTEffectMode)Util.NextOrZero((int)currentCRTEffectMode, 2));
+        return SetCRTEffectMode((CRTEffectMode)Util.NextOrZero((int)currentCRTEffectMode, (int)CRTEffectMode.Off));
     }
 
     public string ChangePreviousCRTEffectMode()
     {
-        return SetCRTEffectMode((CRTEffectMode)Util.PreviousOrMax((int)currentCRTEffectMode, 2));
+        return SetCRTEffectMode((CRTEffectMode)Util.PreviousOrMax((int)currentCRTEffectMode, (int)CRTEffectMode.Off));
     }
 
     public string GetCRTEffectModeName()
