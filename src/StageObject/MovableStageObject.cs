@@ -14,7 +14,7 @@ namespace StageObject
 
         public bool isSelected = false;
 
-        Vector3 localdefaultPosition;
+        Vector3 defaultPosition;
 
         public GameObject selectedMarkObject;
 
@@ -37,9 +37,9 @@ namespace StageObject
 
         void Awake()
         {
-            // Despite the name, this stores the world position, and SetOrginalPosition writes it
-            // back as a world position.
-            localdefaultPosition = this.transform.position;
+            // This stores the world position, and SetOrginalPosition writes it back as a world
+            // position.
+            defaultPosition = this.transform.position;
             // AddImpulseForce depends on a Rigidbody on this same GameObject.
             thisRigidbody = GetComponent<Rigidbody>();
             if(selectedMarkObject != null)
@@ -68,7 +68,7 @@ namespace StageObject
 
         public void SetOrginalPosition()
         {
-            transform.position = localdefaultPosition;
+            transform.position = defaultPosition;
             // A push still under way is stopped too, so the object stays where it was put.
             thisRigidbody.velocity = Vector3.zero;
             thisRigidbody.angularVelocity = Vector3.zero;
