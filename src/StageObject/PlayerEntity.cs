@@ -132,8 +132,7 @@ namespace StageObject
         {
             // The signed input scales the turn, e.g. 120 * -1 * 0.02 = -2.4 degrees about Y for
             // this frame.
-            var currentAngle = navMeshAgent.angularSpeed * amountAndDirection * Time.deltaTime;
-            transform.Rotate(0, currentAngle, 0);
+            transform.Rotate(0, navMeshAgent.angularSpeed * amountAndDirection * Time.deltaTime, 0);
         }
 
         public void OnDead()
