@@ -193,8 +193,7 @@ namespace StageObject
             {
                 Debug.LogError("Error no cutSceneCameraList list");
             }
-            CutSceneCamera cutSceneCamera = cutSceneCameraList.Find(cam => cam.gameObject.name == cameraPosName);
-            return cutSceneCamera;
+            return cutSceneCameraList.Find(cam => cam.gameObject.name == cameraPosName);
         }
         public Camera GetPuzzleCamera(string cameraName)
         {
@@ -220,20 +219,20 @@ namespace StageObject
         {
             // The first object whose UniqueName matches wins; a missing name logs an error and
             // changes no object.
-            IStatusChangeable cangeObj =statusChangableList.Find(sc => sc.UniqueName() == objectName);
-            if (cangeObj == null)
+            IStatusChangeable statusChangeable =statusChangableList.Find(sc => sc.UniqueName() == objectName);
+            if (statusChangeable == null)
             {
                 Debug.LogError("Cant find " + objectName);
                 return;
             }
-            cangeObj.OnChangeStatus(statusNo);
+            statusChangeable.OnChangeStatus(statusNo);
         }
 
         public void SaveStatusChangableObjectToSaveData()
         {
-            foreach (var obj in statusChangableList)
+            foreach (var statusChangeable in statusChangableList)
             {
-                SaveStatusChangableObjectsToProgressData(obj.UniqueName(), obj.CurrentStatusIndexNo());
+                SaveStatusChangableObjectsToProgressData(statusChangeable.UniqueName(), statusChangeable.CurrentStatusIndexNo());
             }            
         }
 
@@ -251,11 +250,11 @@ namespace StageObject
                 SaveStatusChangableObjectToSaveData();
                 return;
             }
-            foreach (var obj in changableObjList)
+            foreach (var statusInfo in changableObjList)
             {
                 // Each saved entry is applied by name; entries for objects no longer in the stage
                 // are reported and skipped.
-                SetStatusChangebleObjectStateFromSaveData(obj.uniqueName, obj.stateNo);
+                SetStatusChangebleObjectStateFromSaveData(statusInfo.uniqueName, statusInfo.stateNo);
             }
         }
         public List<MovableStageObject> GetMovableStageObjectList()
