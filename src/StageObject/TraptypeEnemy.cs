@@ -151,8 +151,7 @@ namespace StageObject
 			this.state = TraptypeEnemy.State.Idle;
 			// Random.value returns a number from 0 to 1, which is passed to the animator as the
 			// idle offset.
-			float value = UnityEngine.Random.value;
-			this.animator.SetFloat("IdleAnimOffset", value);
+			this.animator.SetFloat("IdleAnimOffset", UnityEngine.Random.value);
 			this.animator.SetTrigger("Idle");
 			this.enemySightCollider.enabled = true;
 			this.hitAreaCollider.enabled = true;
