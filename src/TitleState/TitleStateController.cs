@@ -149,23 +149,18 @@ namespace TitleState
 		public void StartNewGame()
 		{
 			RENTELIO.SoundManager.Instance.PlayMenuSE("peeen");
-			UI_Title ui_Title = this.ui_Title;
-			float fadeTime = 2f;
-			Action callback = delegate()
+			this.ui_Title.HideWithFade(2f, delegate()
 			{
 				SingletonMonoBehaviour<Main>.Instance.StartMainGame("Stage_Opening", string.Empty, false);
 				// This flag is set only after StartMainGame returns, inside the fade callback.
 				SingletonMonoBehaviour<GameProgressManager>.Instance.isContinueToOpeningMode = true;
-			};
-			ui_Title.HideWithFade(fadeTime, callback);
+			});
 		}
 
 		public void StartContinueGame()
 		{
 			RENTELIO.SoundManager.Instance.PlayMenuSE("peeen");
-			UI_Title ui_Title = this.ui_Title;
-			float fadeTime = 2f;
-			Action callback = delegate()
+			this.ui_Title.HideWithFade(2f, delegate()
 			{
 				// Once the newest save has loaded and calls back, the main game starts with empty
 				// stage and start point names.
@@ -173,21 +168,17 @@ namespace TitleState
 				{
 					SingletonMonoBehaviour<Main>.Instance.StartMainGame(string.Empty, string.Empty, false);
 				});
-			};
-			ui_Title.HideWithFade(fadeTime, callback);
+			});
 		}
 
 		public void StartDemo()
 		{
 			RENTELIO.SoundManager.Instance.PlayMenuSE("peeen");
-			UI_Title ui_Title = this.ui_Title;
-			float fadeTime = 2f;
-			Action callback = delegate()
+			this.ui_Title.HideWithFade(2f, delegate()
 			{
 				// Demo mode skips the main menu and starts at a fixed stage and start point.
 				SingletonMonoBehaviour<Main>.Instance.StartMainGame("Stage_Office1_48F_Demo", "StartPoint_FromOuterStair", false);
-			};
-			ui_Title.HideWithFade(fadeTime, callback);
+			});
 		}
 
 		public void ExitGame()
