@@ -28,7 +28,7 @@ public class UI3DManager : SingletonMonoBehaviour<UI3DManager>,IPausable
 
 		// Everything starts hidden. Disabling each puzzle component also hides its objects through
 		// UI3DPuzzle.OnDisable.
-		ui3DItemList.ForEach(obj => obj.gameObject.SetActive(false));
+		ui3DItemList.ForEach(item => item.gameObject.SetActive(false));
 		ui3DPuzzleList.ForEach(puzzle=>puzzle.enabled=false);
 
 		playerStatusAnimator=playerStatusObject.GetComponent<Animator>();
@@ -46,7 +46,7 @@ public class UI3DManager : SingletonMonoBehaviour<UI3DManager>,IPausable
 
 		// The name must match an item in ui3DItemList. Otherwise Find returns null and the next
 		// call throws.
-		currentShowingUI3DObject=ui3DItemList.Find(obj=>obj.itemName==itenName);
+		currentShowingUI3DObject=ui3DItemList.Find(item=>item.itemName==itenName);
 		currentShowingUI3DObject.ShowWithExpandAnimation();
 	}
 
@@ -54,7 +54,7 @@ public class UI3DManager : SingletonMonoBehaviour<UI3DManager>,IPausable
 	{
 		CloseItem();
 
-		currentShowingUI3DObject=ui3DItemList.Find(obj=>obj.itemName==itenName);
+		currentShowingUI3DObject=ui3DItemList.Find(item=>item.itemName==itenName);
 		if (currentShowingUI3DObject == null)
 			Debug.LogError("no 3d object "+itenName.ToString());
 
@@ -94,10 +94,10 @@ public class UI3DManager : SingletonMonoBehaviour<UI3DManager>,IPausable
 		ui3DItemList.ForEach(item=>item.OnResume());
 	}
 
-	public void SetPlayerModelLife(int p)
+	public void SetPlayerModelLife(int lifePoint)
 	{
 		// Passes the value to the TiredLevel parameter of the player status model's animator.
-		playerStatusAnimator.SetInteger("TiredLevel",p);
+		playerStatusAnimator.SetInteger("TiredLevel",lifePoint);
 	}
 
 	public GameObject GetUI3DPuzzleFromName(string puzzleName,string name)
@@ -105,10 +105,10 @@ public class UI3DManager : SingletonMonoBehaviour<UI3DManager>,IPausable
 		UI3DPuzzle puzzle=ui3DPuzzleList.Find(pz=>pz.name==puzzleName);
 		// Both arguments are GameObject names: the puzzle's own name and the name of one object in
 		// its objectList.
-		GameObject obj=puzzle.objectList.Find(ob => ob.name == name);
-		if (obj == null)
+		GameObject puzzleObject=puzzle.objectList.Find(ob => ob.name == name);
+		if (puzzleObject == null)
 			Debug.LogError("not found "+name);
-		return obj;
+		return puzzleObject;
 	}
 
 	public void DisableAllPuzzleObject()
