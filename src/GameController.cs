@@ -660,7 +660,7 @@ public void SetActionToVerticalAxis(System.Action upButtonCallback, System.Actio
 			}
 		}
 	};
-	rewiredInput.AddInputEventDelegate (eventDelegate, UpdateLoopType.Update, (InputActionEventType)33, "Move Vertical");
+	rewiredInput.AddInputEventDelegate (eventDelegate, UpdateLoopType.Update, InputActionEventType.AxisActive, "Move Vertical");
 }
 
 /// <summary>
