@@ -419,12 +419,12 @@ public class GameController : SingletonMonoBehaviour<GameController>
 			{
 				// The enum name is the Rewired action name; the true argument skips disabled maps,
 				// so the analog or digital layout choice changes which binding is found.
-				var s = System.Enum.GetName(typeof(ButtonActionName), ui.buttonKind);
-				var m = rewiredInput.controllers.maps.GetFirstButtonMapWithAction(controllerType, s , true);
+				var actionName = System.Enum.GetName(typeof(ButtonActionName), ui.buttonKind);
+				var actionElementMap = rewiredInput.controllers.maps.GetFirstButtonMapWithAction(controllerType, actionName , true);
 				// An action with no enabled binding on this device type keeps its icon as it is.
-				if (m == null) continue;
+				if (actionElementMap == null) continue;
 
-				var buttonName =  m.elementIdentifierName;
+				var buttonName =  actionElementMap.elementIdentifierName;
 				// Strips the "Button " prefix, e.g. "Button 3" becomes "3"; shoulder elements are
 				// shortened to R1 and L1 instead.
 				var converted = buttonName.Replace("Button ", string.Empty);
@@ -484,10 +484,10 @@ public class GameController : SingletonMonoBehaviour<GameController>
 /// </summary>
 public bool GetDAxisRawDown(Direction direction)
 {
-	var tempPrevDAxisRawIsZero_X = rewiredInput.GetAxisRawPrev("Horizontal");
-	var tempPrevDAxisRawIsZero_Y = rewiredInput.GetAxisRawPrev("Vertical");
+	var prevX = rewiredInput.GetAxisRawPrev("Horizontal");
+	var prevY = rewiredInput.GetAxisRawPrev("Vertical");
 	
-	if (tempPrevDAxisRawIsZero_X != 0f || tempPrevDAxisRawIsZero_Y != 0f)
+	if (prevX != 0f || prevY != 0f)
 	{
 	    return false;
 	}
