@@ -51,8 +51,8 @@ public class CutSceneActorManager :MonoBehaviour
 		if ( actors != null )
 		{
 			// アクティブじゃなくした後に、currentで該当アクターを見れないから先に取っておいてからアクティブじゃなくする
-			var allActors = actors.Where(a => a.isVisibleWhenInGame == false).ToList();
-			allActors.ForEach( a => a.gameObject.SetActive( false ) );
+			var actorsToHide = actors.Where(a => a.isVisibleWhenInGame == false).ToList();
+			actorsToHide.ForEach( a => a.gameObject.SetActive( false ) );
 		}
 		currentActor = null;
 	}
