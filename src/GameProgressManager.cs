@@ -322,12 +322,12 @@ public class GameProgressManager : SingletonMonoBehaviour<GameProgressManager>
     /// </summary>
     public void SaveStatusChangableObjectState(string stageName, string objectName, int statusNo)
     {
-        var s = GetOrGenerateStageStateFromName(stageName);
+        var stageState = GetOrGenerateStageStateFromName(stageName);
 
         // Objects are matched by uniqueName within the stage: an unknown object gets a new entry
         // and a known one has its stateNo overwritten, so each name appears at most once per
         // stage.
-        StatusChangableInfo foundInfo = s.statusChangableInfoList.FirstOrDefault(info => info.uniqueName == objectName);
+        StatusChangableInfo foundInfo = stageState.statusChangableInfoList.FirstOrDefault(info => info.uniqueName == objectName);
 
         if (foundInfo == null)
         {
@@ -335,7 +335,7 @@ public class GameProgressManager : SingletonMonoBehaviour<GameProgressManager>
             statusInfo.uniqueName = objectName;
             statusInfo.stateNo = statusNo;
 
-            s.statusChangableInfoList.Add(statusInfo);
+            stageState.statusChangableInfoList.Add(statusInfo);
         }
         else
         {
@@ -420,9 +420,7 @@ public class GameProgressManager : SingletonMonoBehaviour<GameProgressManager>
         // just log, so they still return true.
         try
         {
-            var apiNameStr = apiName.ToString();
-
-            SetAchievement(apiNameStr);
+            SetAchievement(apiName.ToString());
 
             return true;
         }
@@ -458,8 +456,7 @@ public class GameProgressManager : SingletonMonoBehaviour<GameProgressManager>
             // every such attempt, even when SetAchievement returned false.
             if (AchievementsList.apiNameStrArray.Contains(apiName))
             {
-                bool ret = SteamUserStats.SetAchievement(apiName);
-                if (ret)
+                if (SteamUserStats.SetAchievement(apiName))
                 {
                     Debug.Log("<color=#00307E>Steam:</color> SetAchievement " + apiName);
                 }
