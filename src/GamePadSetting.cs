@@ -57,10 +57,10 @@ public class GamePadSetting
     [Serializable]
     public struct ButtonMap
     {
-        public ButtonMap(GameController.ButtonActionName p1, KeyCode p2)
+        public ButtonMap(GameController.ButtonActionName buttonAction, KeyCode key)
         {
-            button = p1;
-            keycode = p2;
+            button = buttonAction;
+            keycode = key;
         }
 
         public readonly GameController.ButtonActionName button;
@@ -70,21 +70,21 @@ public class GamePadSetting
     [Serializable]
     public struct GamePadSettingSave
     {
-        public GamePadSettingSave(PadIconType p0, PadAxis p1, List<ButtonMap> p2)
+        public GamePadSettingSave(PadIconType iconType, PadAxis axis, List<ButtonMap> buttonMaps)
         {
-            padIconType = p0;
-            axisName = p1;
-            buttonMapList = p2;
+            padIconType = iconType;
+            axisName = axis;
+            buttonMapList = buttonMaps;
         }
 
         /// <summary>
         /// Starts with an empty, non-null list so callers can add mappings without a null check;
         /// readonly fixes only the reference, so the list's contents stay mutable.
         /// </summary>
-        public GamePadSettingSave(PadIconType p0, PadAxis p1)
+        public GamePadSettingSave(PadIconType iconType, PadAxis axis)
         {
-            padIconType = p0;
-            axisName = p1;
+            padIconType = iconType;
+            axisName = axis;
             buttonMapList = new List<ButtonMap>();
         }
 
