@@ -21,10 +21,10 @@ public class GameSaveData
 [Serializable]
 public class GameSaveDataInfo
 {
-	public GameSaveDataInfo(string p1, string p2)
+	public GameSaveDataInfo(string saveDateTime, string rowSaveStageName)
 	{
-		SaveDateTime = p1;
-		RowSaveStageName = p2;
+		SaveDateTime = saveDateTime;
+		RowSaveStageName = rowSaveStageName;
 	}
 	
     public string SaveDateTime;
