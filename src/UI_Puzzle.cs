@@ -196,12 +196,12 @@ public class UI_Puzzle : UIBase<UI_Puzzle> {
 	/// </summary>
 	private int GetCullentNumer() {
 		NumberLockCylinderInfo numberLock = numberLockInfoList.Find (n => n.name == "Left");
-		int num = numberLock.number * 100;
+		int currentNumber = numberLock.number * 100;
 		numberLock = numberLockInfoList.Find (n => n.name == "Middle");
-		num += numberLock.number * 10;
+		currentNumber += numberLock.number * 10;
 		numberLock = numberLockInfoList.Find (n => n.name == "Right");
-		num += numberLock.number;
-		return num;
+		currentNumber += numberLock.number;
+		return currentNumber;
 	}
 
 	/// <summary>
