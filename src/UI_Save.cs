@@ -176,11 +176,11 @@ public class UILabelButtonSet {
 	/// The click delegate captures the constructor's no, so each button reports its own slot. The
 	/// object must carry both a UILabel and a UIButton.
 	/// </summary>
-	public UILabelButtonSet(int no, GameObject obj, System.Action<int> buttonAction) {
+	public UILabelButtonSet(int no, GameObject slotObject, System.Action<int> buttonAction) {
 		this.no = no;
-		gameObject = obj;
-		uiLabel = obj.GetComponent<UILabel> ();
-		uiButton = obj.GetComponent<UIButton> ();
+		gameObject = slotObject;
+		uiLabel = slotObject.GetComponent<UILabel> ();
+		uiButton = slotObject.GetComponent<UIButton> ();
 		EventDelegate.Add (uiButton.onClick, delegate {
 			buttonAction(no);
 		});
