@@ -220,7 +220,7 @@ public class UI_CutScene : UIBase<UI_CutScene>
         base.Hide();
     }
 
-    public override void HideWithFade(float fadeSpeed = 2f, Action callBack = null)
+    public override void HideWithFade(float fadeSpeed = DEFAULT_FADESPEED, Action callBack = null)
     {
         Debug.Log("DisableWithFade:UI_CutScene");
         callBack += () =>

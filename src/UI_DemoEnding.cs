@@ -65,7 +65,7 @@ public class UI_DemoEnding : UIBase<UI_DemoEnding>
         base.Hide();
     }
 
-    public override void HideWithFade(float fadeSpeed = 2f, Action callback = null)
+    public override void HideWithFade(float fadeSpeed = DEFAULT_FADESPEED, Action callback = null)
     {
         logoUITexture.alpha = 0f;
         base.HideWithFade(fadeSpeed, callback);

@@ -60,7 +60,7 @@ public class UI_Save : UIBase<UI_Save> {
 		SetLanguage();
 	}
 	
-	public override void ShowWithFade(float fadeSpeed = 2, System.Action callback = null) {
+	public override void ShowWithFade(float fadeSpeed = DEFAULT_FADESPEED, System.Action callback = null) {
 		base.ShowWithFade (fadeSpeed, callback);
 		SetLanguage();
 	}

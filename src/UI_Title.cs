@@ -80,7 +80,7 @@ public class UI_Title : UIBase<UI_Title> {
 		HideLogoTexture();
 	}
 
-	public override void HideWithFade(float fadeSpeed = 2, System.Action callback = null) {
+	public override void HideWithFade(float fadeSpeed = DEFAULT_FADESPEED, System.Action callback = null) {
 		base.HideWithFade (fadeSpeed, callback);
 		ui_TitleMenu.Hide ();
 		ui_LoadMenu.Hide ();

@@ -19,7 +19,7 @@ namespace UITitleGroup
 			UICamera.hoveredObject = this.languageFirstSelectButtonObject;
 		}
 
-		public override void ShowWithFade(float fadeSpeed = 2, Action callback = null)
+		public override void ShowWithFade(float fadeSpeed = DEFAULT_FADESPEED, Action callback = null)
 		{
 			base.ShowWithFade(fadeSpeed, callback);
 			this.SetLanguage();
