@@ -315,10 +315,10 @@ namespace RENTELIO
 
             // This short fade is not tracked; the source is paused only once the volume reaches
             // zero.
-            StartCoroutine(FadeOutTo(0.001f, 0, new System.Action(() =>
+            StartCoroutine(FadeOutTo(0.001f, 0, () =>
             {
                 audioSource.Pause();
-            })));
+            }));
         }
 
         public void UnPause(float duckValue = 1)

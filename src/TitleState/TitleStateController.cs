@@ -106,7 +106,7 @@ namespace TitleState
 			}
 			else
 			{
-				this.ui_Title.ShowTitleLogoWithFade(new Action(this.OnShowStartButton));
+				this.ui_Title.ShowTitleLogoWithFade(this.OnShowStartButton);
 			}
 		}
 
@@ -118,7 +118,7 @@ namespace TitleState
 				// on only after that point.
 				RENTELIO.SoundManager.Instance.PlayMenuSE("ClickSound");
 				this.ui_Title.ShowVersion(SingletonMonoBehaviour<Main>.Instance.version);
-				SingletonMonoBehaviour<GameController>.Instance.SetActionToAnyButton(new Action(this.CheckMenuMode));
+				SingletonMonoBehaviour<GameController>.Instance.SetActionToAnyButton(this.CheckMenuMode);
 			});
 		}
 

@@ -47,7 +47,7 @@ namespace UITitleGroup
 
 		public void Show(float fadeTime)
 		{
-			this.uiFader.FadeIn(this.thisPanel, fadeTime, new Action(this.EnableButtons));
+			this.uiFader.FadeIn(this.thisPanel, fadeTime, this.EnableButtons);
 		}
 
 		private void EnableButtons()
