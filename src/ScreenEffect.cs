@@ -352,7 +352,7 @@ public class ScreenEffect : SingletonMonoBehaviour<ScreenEffect>
 
 
     /// <summary>
-    /// Steps the mode index through Util, with 2 (the value of Off) as the bound. The result goes
+    /// Steps the mode index through Util, with Off, the last mode, as the bound. The result goes
     /// through SetCRTEffectMode, so it is both applied and stored.
     /// </summary>
     public string ChangeNextCRTEffectMode()
